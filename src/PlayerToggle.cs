@@ -1,0 +1,10 @@
+using UnityEngine;
+using InControl;
+
+public class PlayerToggle : MonoBehaviour
+{
+
+    public int playerNro;
+    public string playerName = string.Empty;
+
+}
