@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 using InControl;
 
-using InControlBindings;
+using static InControlBindings;
 
 using System.IO;
 

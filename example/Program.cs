@@ -1,0 +1,102 @@
+// The host: the part Unity's player does. It registers the scenes and prefabs built in code, runs the frame loop
+// from build index 0 (or the scene named as the first argument), presses the keys and pad controls read from
+// standard input and prints what the screen shows after each line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using InControl;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program {
+	static readonly Dictionary<int, InputDevice> pads = new Dictionary<int, InputDevice>();
+	static int logShown;
+
+	public static void Main(string[] args) {
+		Boot(args.Length > 0 ? args[0] : null);
+		Console.WriteLine(Screen());
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null) {
+			if (line.Trim().Length == 0) {
+				continue;
+			}
+			Run(line);
+			Console.WriteLine(Screen());
+		}
+	}
+
+	// A fresh start of the program: registers everything and loads build index 0, or the named scene; runs the first frame.
+	public static void Boot(string scene = null) {
+		foreach (InputDevice pad in pads.Values) {
+			InputManager.DetachDevice(pad);
+		}
+		pads.Clear();
+		Host.Reset();
+		Settings.metagame = null;
+		Settings.level = null;
+		Settings.languages = null;
+		Settings.splashShown = false;
+		logShown = 0;
+		Scenes.Register();
+		if (scene == null) {
+			Host.Start();
+		}
+		else {
+			SceneManager.LoadScene(scene);
+		}
+		Host.Frame();
+	}
+
+	// One input line: `KEY [FRAMES]`, `pad N CONTROL [FRAMES]` or `wait N`.
+	public static void Run(string line) {
+		string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w[0] == "wait") {
+			Frames(int.Parse(w[1]));
+		}
+		else if (w[0] == "pad") {
+			InputDevice pad = Pad(int.Parse(w[1]));
+			InputControlType control = (InputControlType)Enum.Parse(typeof(InputControlType), w[2], true);
+			pad.SetControl(control, true);
+			Frames(w.Length > 3 ? int.Parse(w[3]) : 1);
+			pad.SetControl(control, false);
+			Frames(1);
+		}
+		else {
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[0], true);
+			Host.Press(key);
+			Frames(w.Length > 1 ? int.Parse(w[1]) : 1);
+			Host.Release(key);
+			Frames(1);
+		}
+	}
+
+	public static void Frames(int n) {
+		for (int i = 0; i < n && !Host.QuitRequested; i++) {
+			Host.Frame();
+		}
+	}
+
+	public static InputDevice Pad(int n) {
+		if (!pads.TryGetValue(n, out InputDevice pad)) {
+			pad = new InputDevice("Pad " + n);
+			InputManager.AttachDevice(pad);
+			pads[n] = pad;
+		}
+		return pad;
+	}
+
+	// The active scene, the texts of the active Text and TextMeshProUGUI objects and the log written since last time.
+	public static string Screen() {
+		var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled).Select(t => t.text)
+			.Concat(UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>().Where(t => t.isActiveAndEnabled).Select(t => t.text))
+			.Where(t => !string.IsNullOrEmpty(t));
+		string screen = "scene: " + SceneManager.GetActiveScene().name + "\n" + string.Join("\n", texts.Select(t => "  text: " + t.Replace("\n", " ")));
+		foreach (string log in Host.Log.Skip(logShown)) {
+			screen += "\n  log: " + log;
+		}
+		logShown = Host.Log.Count;
+		return screen;
+	}
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class BlueShakeFoam : Order
+{
+	public BlueShakeFoam() {
+		ingredients = new List<string>();
+		cooked = new List<string>();
+		ingredients.Add(string.Empty);
+		cooked.Add(string.Empty);
+		ingredients.Add("ShakeBluecream");
+		waitTime = 25f;
+		orderSpriteIndex = 42;
+		orderSize = OrderSize.small;
+	}
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class Coffee : Order
+{
+	public Coffee() {
+		ingredients = new List<string>();
+		cooked = new List<string>();
+		ingredients.Add(string.Empty);
+		cooked.Add(string.Empty);
+		ingredients.Add("Coffee");
+		waitTime = 25f;
+		orderSpriteIndex = 0;
+		orderSize = OrderSize.small;
+	}
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class GreenShakeCream : Order
+{
+	public GreenShakeCream() {
+		ingredients = new List<string>();
+		cooked = new List<string>();
+		ingredients.Add(string.Empty);
+		cooked.Add(string.Empty);
+		ingredients.Add("ShakeGreencream");
+		waitTime = 25f;
+		orderSpriteIndex = 62;
+		orderSize = OrderSize.small;
+	}
+}

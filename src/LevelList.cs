@@ -1,0 +1,4 @@
+public class LevelList
+{
+	public enum LEVELS { END = 27 }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class OrangeShake : Order
+{
+	public OrangeShake() {
+		ingredients = new List<string>();
+		cooked = new List<string>();
+		ingredients.Add(string.Empty);
+		cooked.Add(string.Empty);
+		ingredients.Add("ShakeOrange");
+		waitTime = 26f;
+		orderSpriteIndex = 32;
+		orderSize = OrderSize.small;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PassengerSeat : MonoBehaviour {
+
+	public string seatIdentifier;
+}

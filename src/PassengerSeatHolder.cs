@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PassengerSeatHolder : MonoBehaviour {
+
+	public Passenger passenger;
+}

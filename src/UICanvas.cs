@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class UICanvas : MonoBehaviour {
+
+	public List<GameObject> orderBubbles = new List<GameObject>();
+}
