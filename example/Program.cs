@@ -38,6 +38,7 @@ public static class Program {
 		Settings.level = null;
 		Settings.languages = null;
 		Settings.splashShown = false;
+		Settings.joyPadConnectedAudioPlayed = new bool[6];
 		logShown = 0;
 		Scenes.Register();
 		if (scene == null) {

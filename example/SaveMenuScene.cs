@@ -54,13 +54,13 @@ public static partial class Scenes {
 
 		RectTransform settings = Ui("SettingsScreen", canvas, false);
 		menu.settingsScreen = settings.gameObject;
-		RectTransform language = Btn("ButtonLanguage", settings, null);
+		RectTransform language = Btn("ButtonLanguage", settings, null, () => f.ChangeLanguage(1));
 		menu.languageText = Tmp("label", language);
 		menu.qualitySlider = Sld("QualitySlider", settings, 0, 5);
 		menu.musicSlider = Sld("MusicSlider", settings, -20, 0);
 		menu.soundSlider = Sld("SoundSlider", settings, -20, 0);
 		menu.settingsButtons = new[] {
-			language, Btn("ButtonResolution", settings, "Resolution"), (RectTransform)menu.qualitySlider.transform,
+			language, Btn("ButtonResolution", settings, "Resolution", () => f.FlipResolutions(1)), (RectTransform)menu.qualitySlider.transform,
 			(RectTransform)menu.musicSlider.transform, (RectTransform)menu.soundSlider.transform,
 			Btn("ButtonKeys1", settings, "Keyboard 1", () => f.SwitchKeys(0)), Btn("ButtonKeys2", settings, "Keyboard 2", () => f.SwitchKeys(5)),
 			Btn("ButtonBack", settings, "Back", f.BackToMain) };
@@ -94,6 +94,11 @@ public static partial class Scenes {
 			keys.selectedPrompts[i] = (RectTransform)Tmp("Key" + prompts[i], menu.switchKmenu.transform).transform;
 		}
 
+		JoypadIndicator pads = Ui("JoypadIndicator", canvas).gameObject.AddComponent<JoypadIndicator>();
+		pads.audio = Audio(pads.gameObject);
+		for (int i = 0; i < 4; i++) {
+			pads.controllers[i] = Img("Joypad" + (i + 1), pads.transform, false).gameObject;
+		}
 		menu.cursor = (RectTransform)Img("Cursor", canvas).transform;
 		menu.fetchControlHelp = Ui("ControlHelp", canvas).gameObject.AddComponent<FetchControlHelp>();
 		menu.fetchControlHelp.keyText = Tmp("key", menu.fetchControlHelp.transform);

@@ -1,0 +1,26 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the program as the host does, with its saves in a fresh folder, and finds the scene's objects.
+static class Game {
+	public static void Start(string scene = null, bool freshSaves = true) {
+		if (freshSaves) {
+			Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "galley-tests", Path.GetRandomFileName());
+		}
+		Program.Boot(scene);
+	}
+
+	public static T Find<T>() where T : Object {
+		return Object.FindObjectsOfType<T>().FirstOrDefault();
+	}
+
+	public static void Run(params string[] lines) {
+		foreach (string line in lines) {
+			Program.Run(line);
+		}
+	}
+}
