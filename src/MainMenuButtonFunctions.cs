@@ -95,10 +95,11 @@ public class MainMenuButtonFunctions : MonoBehaviour {
 		Settings.languages.language = languages[index];
 		menu.languageText.text = Settings.languages.language;
 
-		foreach (Localize l in FindObjectsOfType(typeof(Localize)) as Localize[]) {
+		Transform screens = menu.mainmenuScreen.transform.parent;		// the hidden screens re-localise too
+		foreach (Localize l in screens.GetComponentsInChildren<Localize>(true)) {
 			l.Loc();
 		}
-		foreach (Localize_PlainText l in FindObjectsOfType(typeof(Localize_PlainText)) as Localize_PlainText[]) {
+		foreach (Localize_PlainText l in screens.GetComponentsInChildren<Localize_PlainText>(true)) {
 			l.Loc();
 		}
 		RefreshSlots();

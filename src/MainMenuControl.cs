@@ -350,7 +350,7 @@ public class MainMenuControl : MonoBehaviour {
 			if(Settings.metagame.inputDevices[i] != null) {
 
 				moveVector[i] = new Vector2(Settings.metagame.controlSets[i].move.X, Settings.metagame.controlSets[i].move.Y);
-				if(Settings.metagame.controlSets[i].select.WasReleased && mode == "main") {
+				if(Settings.metagame.controlSets[i].select.WasReleased && (mode == "main" || mode == "exit")) {
 					if(exitPrompt.activeSelf) {
 						mode = "main";
 						Time.timeScale = 1;

@@ -9,9 +9,13 @@ using Xunit;
 static class Game {
 	public static void Start(string scene = null, bool freshSaves = true) {
 		if (freshSaves) {
-			Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "galley-tests", Path.GetRandomFileName());
+			FreshSaves();
 		}
 		Program.Boot(scene);
+	}
+
+	public static void FreshSaves() {
+		Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "galley-tests", Path.GetRandomFileName());
 	}
 
 	public static T Find<T>() where T : Object {
