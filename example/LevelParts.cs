@@ -2,7 +2,6 @@
 // stations hand out and the small makers they share. One plain layout serves every level and plane name.
 using System.Collections.Generic;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -287,7 +286,9 @@ public static class LevelParts {
 		Container knife = Table(t, new Vector3(-5.4f, 0, -3));
 		knife.heldObj = Item("Chopping_Knife", knife.transform);
 		GameObject chopping = Solid("ChoppingTable", t, new Vector3(-6.6f, 0, -3), new Vector3(1, 1, 0.8f));
-		chopping.AddComponent<ChoppingTable>().progressRenderer = Rend(Go("Progress", chopping.transform), 2);
+		ChoppingTable table = chopping.AddComponent<ChoppingTable>();
+		table.progressRenderer = Rend(Go("Progress", chopping.transform), 2);
+		table.variableActivationTime = 1;		// 240 work a chop: four seconds of standing at the table
 		Audio(chopping);
 		foreach (float x in new[] { -7.8f, -9f }) {
 			Container c = Table(t, new Vector3(x, 0, -3));

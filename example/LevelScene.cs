@@ -4,19 +4,18 @@ using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
-using TMPro;
 using static Build;
-using static LevelParts;
+using L = LevelParts;
 
 public static partial class Scenes {
 	static void Level() {
-		Settings.languages ??= new Settings.Localization();
-		if (Settings.level == null) {		// booted straight into the level: level 1, as the lobby would set it
+		if (Settings.level == null) {		// booted straight into the level: Control's own fallback, with level 1 as the lobby sets it
+			Settings.languages = new Settings.Localization();
 			Settings.level = new Settings.Level(1);
 			Settings.metagame.lastPlayedLevel = 1;
-		}
-		if (Settings.inControlObject == null) {
-			Settings.inControlObject = Object.Instantiate(Resources.Load<GameObject>("InControl/InControl"));
+			if (Settings.inControlObject == null) {
+				Settings.inControlObject = Object.Instantiate(Resources.Load<GameObject>("InControl/InControl"));
+			}
 		}
 
 		Transform rig = Go("CameraRig").transform;
@@ -38,10 +37,10 @@ public static partial class Scenes {
 		GameObject shaker = Go("PlaneShaker");
 		Shakes_Plane plane = shaker.AddComponent<Shakes_Plane>();
 		plane.audioSource = Audio(shaker);
-		plane.groundRenderer = Rend(Go("Ground", shaker.transform));
+		plane.groundRenderer = L.Rend(Go("Ground", shaker.transform));
 		control.plane = plane;
-		foreach (float x in new[] { -1f, 11f }) {		// the carts that slide while the plane tilts
-			GameObject cart = Solid("Cart", null, new Vector3(x, 0, -2.2f), new Vector3(0.8f, 1.2f, 0.6f));
+		foreach (float x in new[] { 2.25f, 11f }) {		// the carts that slide while the plane tilts
+			GameObject cart = L.Solid("Cart", null, new Vector3(x, 0, -2.2f), new Vector3(0.8f, 1.2f, 0.6f));
 			Rigidbody rb = cart.AddComponent<Rigidbody>();
 			rb.useGravity = false;
 			rb.constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
@@ -57,7 +56,7 @@ public static partial class Scenes {
 		ui.gameObject.AddComponent<UICanvas>();
 		control.timerText = Tmp("Timer", ui);
 		control.scoreText = Txt("Score", ui);
-		control.starTransforms = StarBars("StarBars", ui);
+		control.starTransforms = LevelStarBars("StarBars", ui);
 		control.loadingScreen = Ui("LoadingScreen", ui).gameObject;
 		RectTransform play = Ui("PlayButton", control.loadingScreen.transform);
 		play.gameObject.AddComponent<Image>();
@@ -86,7 +85,7 @@ public static partial class Scenes {
 
 		LevelEnd end = Go("LevelEnd").AddComponent<LevelEnd>();
 		end.transform.position = new Vector3(0, -50, 0);
-		GameObject endCam = Go("EndCamera", end.transform);
+		GameObject endCam = Go("EndCamera", end.transform, "MainCamera");		// Camera.main once Control turns its camera off
 		end.cam = end.endCamera = endCam.AddComponent<Camera>();
 		endCam.SetActive(false);
 		end.backgroundParent = Go("Background", end.transform).transform;
@@ -107,7 +106,7 @@ public static partial class Scenes {
 
 		RectTransform endUi = Ui("LevelEndCanvas", null, false);
 		end.levelEndCanvas = endUi.gameObject;
-		end.endStarTransforms = StarBars("EndStars", endUi);
+		end.endStarTransforms = LevelStarBars("EndStars", endUi);
 		end.happyCustomerCounter = Tmp("HappyCustomers", endUi, "0");
 		end.unhappyCustomerCounter = Tmp("UnhappyCustomers", endUi, "0");
 		end.trashCounter = Tmp("Trash", endUi, "0");
@@ -119,22 +118,22 @@ public static partial class Scenes {
 		clouds.transform.position = new Vector3(300, -40, 0);
 		GameObject cloud = Host.Prefab("Cloud");
 		cloud.AddComponent<RollingCloud>();
-		Rend(cloud);
+		L.Rend(cloud);
 		clouds.clouds.Add(cloud);
 		Go("Achievements").AddComponent<Achievements>();
 
-		control.passengerPrefab = PassengerPrefab("Passenger");
-		control.orderBubblePrefab = Bubble("OrderBubble", typeof(OrderUIFollow));
-		control.reactionBubblePrefab = Bubble("ReactionBubble", typeof(CallServiceFollow));
+		control.passengerPrefab = L.PassengerPrefab("Passenger");
+		control.orderBubblePrefab = LevelBubble("OrderBubble", typeof(OrderUIFollow));
+		control.reactionBubblePrefab = LevelBubble("ReactionBubble", typeof(CallServiceFollow));
 		control.reactionBubblePrefab.AddComponent<AlignBubble>().rectTransform = (RectTransform)control.reactionBubblePrefab.transform;
 		control.workBarPrefab = Host.Prefab("WorkBar");
 		control.workBarPrefab.AddComponent<RectTransform>().gameObject.AddComponent<Image>();
 		control.progressBarPrefab = Host.Prefab("ProgressBar");
-		Rend(control.progressBarPrefab, 2);
-		control.steamPrefab = Particles("Steam");
-		control.trashParticlePrefab = Particles("TrashParticles");
-		control.deathParticlePrefab = Particles("DeathParticles");
-		control.trayPrefab = Item("Tray");
+		L.Rend(control.progressBarPrefab, 2);
+		control.steamPrefab = L.Particles("Steam");
+		control.trashParticlePrefab = L.Particles("TrashParticles");
+		control.deathParticlePrefab = L.Particles("DeathParticles");
+		control.trayPrefab = L.Item("Tray");
 		control.trayPrefab.AddComponent<Tray>();
 		control.sadCustomerSprite = new Sprite { name = "sad" };
 		control.happyCustomerSprite = new Sprite { name = "happy" };
@@ -149,7 +148,7 @@ public static partial class Scenes {
 	}
 
 	// Three star bars; each fill's parent's parent carries the pulse Animation
-	static Transform[] StarBars(string name, Transform parent) {
+	static Transform[] LevelStarBars(string name, Transform parent) {
 		Transform[] fills = new Transform[3];
 		for (int i = 0; i < 3; i++) {
 			RectTransform bar = Ui(name + i, parent);
@@ -182,33 +181,33 @@ public static partial class Scenes {
 		refs.failSpr = new Sprite { name = "fail" };
 		refs.cartAlarmMaterial = new Material { name = "cartAlarm" };
 		refs.containerVisibleMaterial = new Material();
-		refs.grillItemBurnedParticles = Particles("BurnedParticles");
-		refs.grillItemReadyParticles = Particles("ReadyParticles");
-		refs.characterSwitchParticles = Particles("SwitchParticles");
-		refs.respawnParticles = Particles("RespawnParticles");
-		refs.smokeBuffPrefab = Particles("SmokeBuff");
-		refs.objectDestroyedPrefab = Particles("ObjectDestroyed");
-		refs.cilitBangPrefab = Particles("CilitBang");
+		refs.grillItemBurnedParticles = L.Particles("BurnedParticles");
+		refs.grillItemReadyParticles = L.Particles("ReadyParticles");
+		refs.characterSwitchParticles = L.Particles("SwitchParticles");
+		refs.respawnParticles = L.Particles("RespawnParticles");
+		refs.smokeBuffPrefab = L.Particles("SmokeBuff");
+		refs.objectDestroyedPrefab = L.Particles("ObjectDestroyed");
+		refs.cilitBangPrefab = L.Particles("CilitBang");
 		refs.arrow = Host.Prefab("Arrow");
-		Rend(refs.arrow);
+		L.Rend(refs.arrow);
 		GameObject holder = Host.Prefab("PassengerSeatHolder");
 		holder.AddComponent<BoxCollider>().isTrigger = true;
 		refs.passengerSeatHolder = holder.AddComponent<PassengerSeatHolder>();
-		refs.call_servicePrefab = Bubble("CallService", typeof(CallServiceFollow));
+		refs.call_servicePrefab = LevelBubble("CallService", typeof(CallServiceFollow));
 		Img("Icon", refs.call_servicePrefab.transform.GetChild(0));
 		Img("Time", refs.call_servicePrefab.transform);
 		refs.luggageIdentifierPrefab = Host.Prefab("LuggageIdentifier");
 		refs.luggageIdentifierPrefab.AddComponent<RectTransform>().gameObject.AddComponent<CallServiceFollow>();
 		Txt("Seat", refs.luggageIdentifierPrefab.transform);
 		for (int i = 0; i < 3; i++) {
-			GameObject bag = Item("Luggage");
+			GameObject bag = L.Item("Luggage");
 			bag.AddComponent<Luggage>();
 			refs.luggagePrefabs.Add(bag);
 		}
 	}
 
 	// A UI prefab (RectTransform root with the follower) whose first child is an Image
-	static GameObject Bubble(string name, System.Type follower) {
+	static GameObject LevelBubble(string name, System.Type follower) {
 		GameObject b = Host.Prefab(name);
 		b.AddComponent<RectTransform>();
 		b.AddComponent(follower);

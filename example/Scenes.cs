@@ -5,6 +5,7 @@ using InControl;
 public static partial class Scenes {
 	public static void Register() {
 		Host.RegisterScene("SaveMenu", SaveMenu);
+		Host.RegisterScene("globe", Globe);
 		Host.RegisterPrefab("InControl/InControl", InControlPrefab);
 		Host.RegisterScene("level_01", Level);
 		foreach (string n in LevelParts.Levels) Host.RegisterPrefab("Levels/" + n, () => LevelParts.LevelPrefab(n));
@@ -12,6 +13,7 @@ public static partial class Scenes {
 		foreach (string n in LevelParts.Characters) Host.RegisterPrefab("Characters/" + n, () => LevelParts.CharacterPrefab(n));
 		foreach (string n in LevelParts.LoadingScreens) Host.RegisterPrefab("LoadingScreens/" + n, () => LevelParts.LoadingScreenPrefab(n));
 		foreach (string n in LevelParts.Backgrounds) Host.RegisterPrefab("Backgrounds/" + n, () => Host.Prefab(n));
+		for (int i = 1; i <= 4; i++) Host.RegisterScene("Cinematic" + i, Cinematic(i));
 	}
 
 	// The object the game keeps across scenes: InControlMain with the pad glyphs.

@@ -349,8 +349,7 @@ public class LevelSetup : MonoBehaviour {
 			characterAssignments[i] = -1;
 			if (controlHelpUIs[i] != null) { Destroy(controlHelpUIs[i].gameObject); }
 			if (spawnedCharacters[i] != null) { Destroy(spawnedCharacters[i].gameObject); }
-			readyUIs[i].gameObject.SetActive(false);
-			readyUI2s[i].gameObject.SetActive(false);
+			if (readyUIs[i] != null) { readyUIs[i].gameObject.SetActive(false); readyUI2s[i].gameObject.SetActive(false); }
         }
     }
 

@@ -10,8 +10,6 @@ namespace UnityEngine {
 		public static bool operator ==(Object a, Object b) { bool an = a is null || a.destroyed, bn = b is null || b.destroyed; return an || bn ? an && bn : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
-		public override bool Equals(object o) => ReferenceEquals(this, o);
-		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, true, null, null, false);
