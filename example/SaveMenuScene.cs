@@ -73,7 +73,7 @@ public static partial class Scenes {
 		menu.resopromptText = Txt("ResolutionText", menu.resoPanel.transform);
 		menu.resoPromptButtons = new[] { Btn("ButtonKeep", menu.resoPanel.transform, "Keep", f.KeepResolution), Btn("ButtonRevert", menu.resoPanel.transform, "Revert", f.RevertResolution) };
 		menu.exitPrompt = Ui("ExitPrompt", canvas, false).gameObject;
-		Txt("ExitText", menu.exitPrompt.transform, "Hold Escape to quit");
+		Txt("ExitText", menu.exitPrompt.transform, "Escape: quit, Select: back");
 		menu.exitPrompt.AddComponent<Quit>();
 		menu.creditScreens = new GameObject[3];
 		for (int i = 0; i < 3; i++) {

@@ -20,7 +20,7 @@ public class FetchControlHelp : MonoBehaviour {
 		foreach (int nro in joypadControllerNros) {
 			if (nro > 0 && nro < 5 && Settings.metagame.inputDevices[nro] != null) {
 				string binding = GetBindingName(Settings.metagame.controlSets[nro]);
-				Sprite glyph = GetJoyPadSprite(binding);
+				Sprite glyph = control_help.GetJoyPadControl(binding);
 				if (glyph != null) {
 					padImage.sprite = glyph;
 					padImage.enabled = true;
@@ -63,27 +63,5 @@ public class FetchControlHelp : MonoBehaviour {
 				return set.start.Bindings[0].Name;
 		}
 		return set.select.Bindings[0].Name;
-	}
-
-	Sprite GetJoyPadSprite (string s) {
-		switch (s) {
-			case "X":
-				return Settings.metagame.buttonSprites[0];
-			case "A":
-				return Settings.metagame.buttonSprites[1];
-			case "Y":
-				return Settings.metagame.buttonSprites[2];
-			case "B":
-				return Settings.metagame.buttonSprites[3];
-			case "Right Trigger":
-				return Settings.metagame.buttonSprites[4];
-			case "Left Trigger":
-				return Settings.metagame.buttonSprites[5];
-			case "Right Bumper":
-				return Settings.metagame.buttonSprites[6];
-			case "Left Bumper":
-				return Settings.metagame.buttonSprites[7];
-		}
-		return null;
 	}
 }

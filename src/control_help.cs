@@ -160,7 +160,7 @@ public class control_help : MonoBehaviour
         return errorString;
     }
 
-    Sprite GetJoyPadControl(string s)
+    public static Sprite GetJoyPadControl(string s)
     {
         Sprite nullSprite = null;
         switch(s)

@@ -76,6 +76,18 @@ public class MainMenuTests {
 	}
 
 	[Fact]
+	public void ChoosingANewSlotLoadsItAndOpensTheGlobeAtLevelOne() {
+		Game.Start();
+		Menu();
+		Game.Run("Escape", "Return", "DownArrow", "Return", "wait 2");
+		Assert.Equal("globe", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(1, Settings.metagame.saveSlot);
+		Assert.Equal(0, Settings.metagame.starsCollected[1]);
+		Assert.Equal(-1, Settings.metagame.starsCollected[2]);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void SettingsChangeLanguageResolutionQualityAndVolumesThatAreKeptForTheNextStart() {
 		Game.Start();
 		MainMenuControl menu = Menu();
