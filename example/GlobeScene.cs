@@ -47,14 +47,13 @@ public static partial class Scenes {
 			gc.jetPrefabs[i].AddComponent<AutoMoveAndRotate>().moveUnitsPerSecond = new Vector3(1500 + 300 * i, 0, 0);
 		}
 
-		// The globe: north up, latitude and longitude 0 facing the camera until GlobeControl turns it to the next airport.
+		// The globe, with the earth (sites by latitude and longitude) inside it.
 		GameObject globe = Go("Globe");
 		globe.transform.position = new Vector3(0, 0, 15000);
 		globe.AddComponent<AutoMoveAndRotate>();		// no idle spin: the globe stays where the player left it
 		gc.globe = globe;
 		Transform earth = Go("Earth", globe.transform).transform;
-		string ev = System.Environment.GetEnvironmentVariable("EARTH") ?? "0 0 0";
-		var evs = ev.Split(' '); earth.localRotation = Quaternion.Euler(F(evs[0]), F(evs[1]), F(evs[2]));
+		earth.localRotation = Quaternion.Euler(26.6f, -97.6f, 26.7f);		// found by trial: the start turn to each new airport leaves it in front
 		gc.world = Go("World", earth, "World");
 		gc.world.AddComponent<SphereCollider>().radius = GlobeRadius;
 		Audio(gc.world).loop = true;
@@ -265,7 +264,7 @@ public static partial class Scenes {
 	static Airport Site(string name, Transform earth, float lat, float lon, Airport.AirportType type) {
 		GameObject go = Go(name, earth, "Airport");
 		go.transform.localPosition = OnGlobe(lat, lon, GlobeRadius + 20);
-		go.AddComponent<SphereCollider>().radius = 150;
+		go.AddComponent<SphereCollider>().radius = 250;
 		Airport a = go.AddComponent<Airport>();
 		a.airportType = type;
 		a.lockSprite = Go("Lock", go.transform).AddComponent<MeshRenderer>();

@@ -16,9 +16,10 @@ public static partial class Scenes {
 		for (int i = 1; i <= 4; i++) Host.RegisterScene("Cinematic" + i, Cinematic(i));
 	}
 
-	// The object the game keeps across scenes: InControlMain with the pad glyphs.
+	// The input system's object, kept across scenes: InControlMain with the pad glyphs.
 	static GameObject InControlPrefab() {
 		GameObject go = Host.Prefab("InControl");
+		go.AddComponent<InControlManager>();
 		InControlMain main = go.AddComponent<InControlMain>();
 		for (int i = 0; i < main.buttonSprites.Length; i++) {
 			main.buttonSprites[i] = new Sprite { name = "glyph" + i };

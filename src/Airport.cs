@@ -25,6 +25,9 @@ public class Airport : MonoBehaviour {
 	}
 
 	void Start () {
+		if (airportType == AirportType.Normal && Settings.metagame.starsCollected[levelnum] > 0) {		// a finished level stays open
+			Unlock(true);
+		}
 		if (lockSprite.enabled) {
 			SetRoute(1, Camera.main.GetComponent<GlobeControl>().routeRedactionColor);
 		}

@@ -149,7 +149,7 @@ namespace InControl
 	{
 		internal static readonly List<InputDevice> devices = new List<InputDevice>();
 		static readonly List<PlayerActionSet> listening = new List<PlayerActionSet>();
-		static InControlManager driver;
+		internal static InControlManager driver;
 		public static IReadOnlyList<InputDevice> Devices => devices;
 		public static event Action<InputDevice> OnDeviceAttached, OnDeviceDetached;
 
@@ -185,9 +185,15 @@ namespace InControl
 		}
 	}
 
-	sealed class InControlManager : MonoBehaviour
+	// The input system's manager object (on the game's InControl prefab, or made when listening starts): kept across scenes.
+	public sealed class InControlManager : MonoBehaviour
 	{
-		void Update() => InputManager.Update();
+		void Awake() { DontDestroyOnLoad(gameObject); }
+		void Update()
+		{
+			if (InputManager.driver == null) InputManager.driver = this;
+			if (InputManager.driver == this) InputManager.Update();
+		}
 	}
 
 	public abstract class PlayerActionSet

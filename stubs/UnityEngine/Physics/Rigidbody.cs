@@ -20,10 +20,10 @@ namespace UnityEngine {
 		}
 		internal void Move(float dt) {
 			velocity *= Mathf.Max(0f, 1f - drag * dt);
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0f;		// a frozen axis keeps no speed, as in Unity
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0f;
 			Vector3 d = velocity * dt;
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) d.x = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) d.y = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) d.z = 0f;
 			if (d.x != 0f || d.y != 0f || d.z != 0f) transform.position += d;
 		}
 	}
