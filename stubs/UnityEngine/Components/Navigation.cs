@@ -5,14 +5,13 @@ namespace UnityEngine.AI
 	{
 		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance;
 		public int avoidancePriority = 50;
-		public bool isStopped, updateRotation = true, hasPath;
+		public bool isStopped, updateRotation = true, hasPath, pathPending;		// pending from SetDestination to the next Update, as the path is computed
 		public Vector3 velocity;
 		Vector3 dest;
 
 		public Vector3 destination { get => dest; set => SetDestination(value); }
-		public bool pathPending => false;
 		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, dest) : 0f;
-		public bool SetDestination(Vector3 target) { dest = target; hasPath = true; return true; }
+		public bool SetDestination(Vector3 target) { dest = target; hasPath = pathPending = true; return true; }
 		public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
 		public bool Warp(Vector3 p) { transform.position = p; ResetPath(); return true; }
 		void OnDisable() => ResetPath();
@@ -20,6 +19,7 @@ namespace UnityEngine.AI
 		void Update()
 		{
 			velocity = Vector3.zero;
+			pathPending = false;
 			if (!hasPath || isStopped) return;
 			Vector3 d = dest - transform.position;
 			float dist = d.magnitude;
