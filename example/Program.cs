@@ -88,12 +88,15 @@ public static class Program {
 		return pad;
 	}
 
-	// The active scene, the texts of the active Text and TextMeshProUGUI objects and the log written since last time.
+	// The active scene, the texts of the active Text and TextMeshProUGUI objects, the open orders and the log written since last time.
 	public static string Screen() {
 		var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled).Select(t => t.text)
 			.Concat(UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>().Where(t => t.isActiveAndEnabled).Select(t => t.text))
 			.Where(t => !string.IsNullOrEmpty(t));
 		string screen = "scene: " + SceneManager.GetActiveScene().name + "\n" + string.Join("\n", texts.Select(t => "  text: " + t.Replace("\n", " ")));
+		foreach (Passenger p in UnityEngine.Object.FindObjectsOfType<Passenger>().Where(p => p.orderBubble != null && p.orderBubble.activeInHierarchy)) {
+			screen += "\n  order: " + p.currentOrder.GetType().Name + " at seat " + p.passengerSeat?.seatIdentifier;
+		}
 		foreach (string log in Host.Log.Skip(logShown)) {
 			screen += "\n  log: " + log;
 		}

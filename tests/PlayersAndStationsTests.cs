@@ -12,7 +12,7 @@ public class PlayersAndStationsTests {
 		Game.Start("level_01");
 		if (level != 1 || second != null) {
 			Settings.metagame.charactersSelected[1] = second ?? Settings.metagame.charactersSelected[1];
-			Settings.level = new Settings.Level(level);
+			Settings.level = new Settings.Level(level) { control = Settings.level.control };		// the old scene runs its last frame
 			SceneManager.LoadScene("level_01");
 			Host.Frame();
 		}
@@ -40,6 +40,8 @@ public class PlayersAndStationsTests {
 	}
 
 	static T Named<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);
+
+	static void Near(Vector3 expected, Vector3 actual, float d = 0.05f) => Assert.True(Vector3.Distance(expected, actual) < d, expected + " vs " + actual);
 
 	static void NoException() => Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
 
@@ -91,7 +93,7 @@ public class PlayersAndStationsTests {
 	}
 
 	[Fact]
-	public void TheKnifeChopsMeatOnAContainerAndOnTheChoppingTableAndMovingAwayAbortsIt() {
+	public void TheKnifeChopsMeatOnAContainerMovingAwayAbortsAndTheChopsAreTakenOneByOne() {
 		Level();
 		Container table = Table(-14.5f, 0);
 		Take("Meat");
@@ -103,11 +105,10 @@ public class PlayersAndStationsTests {
 		Use();
 		Assert.Equal("Chopping_Knife", Hands.heldObj.name);
 		Face(table, Vector3.back);
-		Game.Run("RightControl", "wait 30", "LeftArrow 6");
-		Game.Run("wait 60");
+		Game.Run("RightControl", "wait 30", "LeftArrow 6", "wait 60");		// chopping, then stepping away
 		Assert.True(table.canBeInteractedWith);
 		Assert.False(table.progressRenderer.enabled);
-		Assert.Equal("Meat", table.heldObj.name);		// the progress so far is kept for the next go
+		Assert.Equal("Meat", table.heldObj.name);
 		Face(table, Vector3.back);
 		Game.Run("RightControl", "wait 110");
 		Assert.Null(table.heldObj);
@@ -188,6 +189,191 @@ public class PlayersAndStationsTests {
 		Assert.Equal("ingredient_strawberry", m.ingredientContainer2.heldObj.name);
 		Assert.Equal("ShakeOrange", Shake("ingredient_banana"));
 		Assert.Null(m.ingredientContainer2.heldObj);
+		NoException();
+	}
+
+	[Fact]
+	public void TheOvenCooksAPotatoThatIsTakenOutCooked() {
+		Level();
+		Oven oven = Object.FindObjectsOfType<Oven>().First();
+		Take("Potato");
+		Face(oven, Vector3.back);
+		Use();
+		Assert.Equal("cooking", oven.mode);
+		Assert.Equal("Potato", oven.item.name);
+		Game.Run("wait 240");
+		Assert.Equal("cookingReady", oven.mode);
+		Use();
+		Assert.True(Hands.heldObj.GetComponent<Health>().cooked);
+		Assert.Equal("waiting", oven.mode);
+		Assert.Null(oven.item);
+		NoException();
+	}
+
+	[Fact]
+	public void TheConveyorCarriesAnItemDroppedOnItToItsEnd() {
+		Level();
+		Conveyor belt = Object.FindObjectOfType<Conveyor>();
+		Take("Juice");
+		Face(belt, Vector3.back);
+		Use();
+		Health juice = Named<Health>("Juice");
+		Assert.Same(belt, juice.currentConveyor);
+		Assert.True(juice.transform.position.x < -9.3f);		// dropped at x -9, 0.03 a tick towards -x
+		Game.Run("wait 60");
+		Assert.Null(juice.currentConveyor);		// off the belt's end at x -10
+		float x = juice.transform.position.x;
+		Assert.True(x < -10);
+		Game.Run("wait 30");
+		Assert.Equal(x, juice.transform.position.x);
+		NoException();
+	}
+
+	[Fact]
+	public void ATrayCarriesTwoItemsToThePassengerWhoOrderedBoth() {
+		Level();
+		Passenger p = control.passengers.First(x => x.currentOrder == null);
+		p.SetOrder(new IceCreamAndCoffee(), -1);
+		Container tableWithTray = Table(-15, -3);
+		Tray tray = tableWithTray.heldObj.GetComponent<Tray>();
+		foreach (string item in new[] { "Coffee", "IceCream" }) {
+			Take(item);
+			Face(tableWithTray, Vector3.back);
+			Use();
+		}
+		Assert.Equal(new[] { "Coffee", "IceCream" }, tray.attachedObjects.Select(o => o.name));
+		Use();
+		Assert.Same(tray.gameObject, Hands.heldObj);
+		Face(p, p.transform.position.z > 0 ? Vector3.forward : Vector3.back);
+		Use();
+		Assert.True(p.currentOrder.ready);
+		Assert.True(control.score > 0);
+		NoException();
+	}
+
+	[Fact]
+	public void PlayersMoveSprintPutDownPickUpSwitchAndThrow() {
+		Level();
+		GameObject hostess = Player;
+		Walk(0, 1);
+		Near(new Vector3(-5, 0, 0.2f), hostess.transform.position);
+		Host.Press(KeyCode.UpArrow);
+		Host.Press(KeyCode.Return);		// cA sprints
+		Program.Frames(12);
+		Host.Release(KeyCode.UpArrow);
+		Host.Release(KeyCode.Return);
+		Program.Frames(1);
+		Assert.True(hostess.transform.position.z > 1.6f);
+
+		Take("Coffee");
+		Drop();
+		GameObject coffee = Named<Health>("Coffee").gameObject;
+		Assert.Null(Hands.heldObj);
+		Near(new Vector3(-2, 0, 1), coffee.transform.position);
+		Use();
+		Assert.Same(coffee, Hands.heldObj);
+
+		Game.Run("Backspace", "wait 15");		// single player: the keys move to the other character
+		Assert.NotSame(hostess, Player);
+		Assert.False(hostess.GetComponent<Throwing>().enabled);
+		Assert.Same(coffee, hostess.GetComponent<Throwing>().heldObj);
+		Take("Juice");
+		GameObject juice = Hands.heldObj;
+		Game.Run("RightAlt", "RightControl");		// throws; a press within 0.25 s does nothing
+		Assert.Null(Hands.heldObj);
+		Assert.True(Settings.metagame.throwUsed);
+		Assert.Equal(Player.transform.forward * Hands.throwSpeed, juice.GetComponent<Rigidbody>().velocity);
+		Assert.True(juice.GetComponent<Collider>().enabled);
+		Assert.Equal(1, Hands.interactionPressed);
+		NoException();
+	}
+
+	[Fact]
+	public void TheAutoHostessBoxesUpUntilMovedAndTheUndeadsScreamSendsWalkersBack() {
+		Level(1, "Player_Undead");
+		GameObject hostess = Player;
+		Game.Run("RightAlt", "wait 30");
+		Assert.True(Hands.boxModeHostess);
+		Assert.True(Settings.metagame.boxUsed);
+		Assert.False(hostess.GetComponent<PlayerMove>().enabled);
+		Game.Run("UpArrow 12", "wait 15");		// the stick gets her up
+		Assert.False(Hands.boxModeHostess);
+		Assert.True(hostess.GetComponent<PlayerMove>().enabled);
+		Assert.True(hostess.transform.position.z > -0.5f);
+
+		Passenger p = control.passengers.First(x => x.currentOrder == null);
+		p.StartWalkEvent(control.instances.standingPositions[0].position, true);
+		Game.Run("Backspace", "wait 30");
+		Assert.Equal("notseated", p.state);
+		Player.transform.position = p.transform.position + Vector3.left * 3;
+		Game.Run("RightAlt", "wait 120");
+		Assert.True(Settings.metagame.screamUsed);
+		Assert.Equal("Idle", p.state);
+		NoException();
+	}
+
+	[Fact]
+	public void APlayerKilledByACartOrFallingThroughTheHatchComesBackAndSinglePlayerSwitches() {
+		Level();
+		Settings.level.resurrectionTime = 1;
+		GameObject hostess = Player, other = control.spChar2;
+		Take("Coffee");
+		hostess.transform.position = new Vector3(2.25f, 0, 0);		// in the way of the cart at x 2.25
+		control.plane.TiltPlane("right");
+		Game.Run("wait 60");
+		Assert.False(hostess.activeSelf);
+		Assert.True(hostess.GetComponent<Throwing>().dead);
+		Assert.Null(hostess.GetComponent<Throwing>().heldObj);
+		Assert.Same(other, Player);
+		Game.Run("wait 60");
+		Assert.True(hostess.activeSelf);
+		Assert.False(hostess.GetComponent<Throwing>().dead);
+		Near(control.instances.playerPositions[0].position, hostess.transform.position, 0.5f);		// still pushed by the tilt
+
+		Face(Object.FindObjectOfType<HatchLever>(), Vector3.back);
+		Use();
+		Assert.Equal("red", Object.FindObjectOfType<HatchLever>().state);
+		Player.transform.position = new Vector3(5.5f, 0, 0);
+		Game.Run("RightArrow 12");		// onto the hatch at x 7
+		Assert.True(other.GetComponent<Throwing>().dead);
+		Game.Run("wait 90");
+		Assert.False(other.activeSelf);
+		Assert.Same(hostess, Player);
+		Game.Run("wait 60");
+		Assert.True(other.activeSelf);
+		Assert.True(other.GetComponent<PlayerMove>().enabled);
+		NoException();
+	}
+
+	[Fact]
+	public void OnTheUfoPlaneTeleportersMovePlayersAndItemsAndTheLoaderChargesTheBattery() {
+		Level(22);
+		CharacterTeleport[] pads = control.instances.characterTeleporterArray;
+		Player.transform.position = pads[1].transform.position + Vector3.left * 0.9f;
+		Game.Run("RightArrow 3");
+		Near(new Vector3(12.5f, 0, 0), Player.transform.position, 0.3f);
+		Assert.True(pads[2].teleportIn.isPlaying);
+
+		Container[] boxes = control.instances.itemTeleporterArray;
+		Take("Coffee");
+		GameObject coffee = Hands.heldObj;
+		Face(boxes[1], Vector3.back);
+		Use();
+		Assert.Null(boxes[1].heldObj);
+		Near(boxes[2].transform.position + Vector3.up * 0.75f, coffee.transform.position, 1);		// and thrown off it
+
+		Container loader = Object.FindObjectsOfType<Container>().First(c => c.loaderContainer);
+		PickUpBattery battery = loader.heldObj.GetComponent<PickUpBattery>();
+		Game.Run("wait 130");
+		Assert.True(battery.currentEnergyLevel >= 2);
+		Face(loader, Vector3.back);
+		Use();
+		Assert.Same(battery.gameObject, Hands.heldObj);
+		float level = battery.currentEnergyLevel;
+		Game.Run("wait 130");
+		Assert.Equal(level, battery.currentEnergyLevel);
+		Use();
+		Assert.Same(battery.gameObject, loader.heldObj);
 		NoException();
 	}
 }
