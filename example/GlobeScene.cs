@@ -147,20 +147,7 @@ public static partial class Scenes {
 		Transform menu = Go("MenuCanvas").transform;
 		gc.quitPrompt = Ui("QuitPrompt", menu, false).gameObject;
 		Txt("QuitText", gc.quitPrompt.transform, "Paused: Escape to go on");
-		RectTransform settingsPanel = Ui("Settings", menu, false);
-		SettingsControl sc = settingsPanel.gameObject.AddComponent<SettingsControl>();
-		gc.settingsMenu = sc;
-		sc.audioMixer = gc.audioMixer;
-		sc.highlightedFont = new TMP_FontAsset();
-		sc.cursor = (RectTransform)Img("Cursor", settingsPanel).transform;
-		string[] rows = { "Music", "Sound", "Quality", "Keyboard 1", "Keyboard 2" };
-		sc.buttons = new RectTransform[rows.Length];
-		for (int i = 0; i < rows.Length; i++) {
-			sc.buttons[i] = Ui("Row" + rows[i], settingsPanel);
-			sc.blinkTexts[i] = Tmp("label", sc.buttons[i], rows[i]);
-		}
-		sc.sliders = new[] { Sld("MusicSlider", sc.buttons[0], -20, 0), Sld("SoundSlider", sc.buttons[1], -20, 0), Sld("QualitySlider", sc.buttons[2], 0, 5) };
-		sc.switchKmenu = KeysScreen(menu);
+		SettingsControl sc = gc.settingsMenu = SettingsPanel(menu, gc.audioMixer);
 		gc.switchKeysMenu = (RectTransform)sc.switchKmenu.transform;
 		JoypadIndicator pads = Ui("JoypadIndicator", menu).gameObject.AddComponent<JoypadIndicator>();
 		pads.audio = Audio(pads.gameObject);
@@ -310,6 +297,24 @@ public static partial class Scenes {
 	}
 
 	// The key rebinding screen (child 0 is its title), as in the main menu.
+	// The settings panel of the globe and the level (SettingsControl: music, sound, quality, keys) with its key rebinding screen.
+	public static SettingsControl SettingsPanel(Transform parent, AudioMixer mixer) {
+		RectTransform panel = Ui("Settings", parent, false);
+		SettingsControl sc = panel.gameObject.AddComponent<SettingsControl>();
+		sc.audioMixer = mixer;
+		sc.highlightedFont = new TMP_FontAsset();
+		sc.cursor = (RectTransform)Img("Cursor", panel).transform;
+		string[] rows = { "Music", "Sound", "Quality", "Keyboard 1", "Keyboard 2" };
+		sc.buttons = new RectTransform[rows.Length];
+		for (int i = 0; i < rows.Length; i++) {
+			sc.buttons[i] = Ui("Row" + rows[i], panel);
+			sc.blinkTexts[i] = Tmp("label", sc.buttons[i], rows[i]);
+		}
+		sc.sliders = new[] { Sld("MusicSlider", sc.buttons[0], -20, 0), Sld("SoundSlider", sc.buttons[1], -20, 0), Sld("QualitySlider", sc.buttons[2], 0, 5) };
+		sc.switchKmenu = KeysScreen(parent);
+		return sc;
+	}
+
 	static GameObject KeysScreen(Transform parent) {
 		GameObject go = Ui("SwitchKeys", parent, false).gameObject;
 		ChangeKeysControl keys = go.AddComponent<ChangeKeysControl>();

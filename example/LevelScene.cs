@@ -72,8 +72,7 @@ public static partial class Scenes {
 			(refs.paraDropIndicators[i] = Img("ParadropIndicator" + i, ui)).enabled = false;
 			(refs.paradropOutcomeImages[i] = Img("ParadropOutcome" + i, refs.paraDropIndicators[i].transform)).enabled = false;
 		}
-		refs.settingsPanel = Ui("SettingsPanel", ui, false).gameObject;
-		Txt("Text", refs.settingsPanel.transform, "Settings");
+		refs.settingsPanel = SettingsPanel(ui, refs.audioMixer).gameObject;
 		refs.exitPrompt = Ui("ExitPrompt", ui, false).gameObject;
 		Txt("Text", refs.exitPrompt.transform, "Exit to the main menu?");
 		control.tutorialPanel = Ui("TutorialPanel", ui, false).gameObject.AddComponent<TutorialPanel>();
