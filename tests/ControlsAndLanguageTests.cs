@@ -47,6 +47,31 @@ public class ControlsAndLanguageTests {
 	}
 
 	[Fact]
+	public void ControlHelpShowsAKeyboardSetsKeysAndAPadsGlyphs() {
+		Game.Start();
+		Game.Run("pad 1 Action1", "wait 1");
+		control_help help = new GameObject("ControlHelp").AddComponent<control_help>();
+		help.useText = help.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+		help.sprintText = new GameObject().AddComponent<TMPro.TextMeshProUGUI>();
+		help.specialText = new GameObject().AddComponent<TMPro.TextMeshProUGUI>();
+		help.switchText = new GameObject().AddComponent<TMPro.TextMeshProUGUI>();
+		help.useImg = help.gameObject.AddComponent<UnityEngine.UI.Image>();
+		help.sprintImg = new GameObject().AddComponent<UnityEngine.UI.Image>();
+		help.specialImg = new GameObject().AddComponent<UnityEngine.UI.Image>();
+		help.switchImg = new GameObject().AddComponent<UnityEngine.UI.Image>();
+		help.Initialize(0);
+		Assert.Equal("RCONT", help.useText.text);
+		Assert.Equal("BACKS", help.switchText.text);
+		Assert.False(help.useImg.enabled);
+
+		help.Initialize(1);
+		Assert.Same(Settings.metagame.buttonSprites[0], help.useImg.sprite);
+		Assert.Same(Settings.metagame.buttonSprites[1], help.sprintImg.sprite);
+		Assert.True(help.useImg.enabled);
+		Assert.False(help.useText.enabled);
+	}
+
+	[Fact]
 	public void TextsComeFromTheLanguageFiles() {
 		Game.Start();
 		Assert.Equal("Pelaa", Settings.languages.GetLocString("finnish", "0001"));
