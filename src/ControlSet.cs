@@ -94,7 +94,7 @@ public class ControlSet : PlayerActionSet
                 break;
 
             //first joypad
-            case 1:
+            case 1: case 2: case 3: case 4:
                 Device = i;
 
                 ListenOptions = new BindingListenOptions();

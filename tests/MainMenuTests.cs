@@ -184,4 +184,16 @@ public class MainMenuTests {
 		Assert.False(menu.switchKmenu.activeSelf);
 		Assert.Equal("Left Arrow", Settings.metagame.controlSets[0].left.Bindings[0].Name);
 	}
+
+	[Fact]
+	public void ASecondPadsAbortedRebindGetsThePadDefaults() {
+		Game.Start();
+		MainMenuControl menu = Menu();
+		Game.Run("Escape", "DownArrow", "Return", "pad 1 Action2", "pad 2 Action2", "wait 1", "pad 2 Action3");
+		Assert.Equal("switchkeys", menu.mode);
+		Game.Run("Escape");
+		Assert.Equal("settings", menu.mode);
+		Assert.Equal("A", Settings.metagame.controlSets[2].cA.Bindings[0].Name);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
 }
