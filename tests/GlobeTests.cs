@@ -348,4 +348,14 @@ public class GlobeTests {
 		Assert.Equal(Loc("0028") + " CDG!", Mission(gc));
 		NoExceptions();
 	}
+
+	[Fact]
+	public void F5OnTheGlobeBeforeTheLobbyOpenedResetsThePadsAndRebuildsTheKeyboards() {
+		Globe();
+		Game.Run("pad 1 Action2", "wait 1", "F5");
+		Assert.Null(Settings.metagame.inputDevices[1]);
+		Assert.NotNull(Settings.metagame.controlSets[5]);
+		Assert.NotNull(Settings.metagame.inputDevices[5]);
+		NoExceptions();
+	}
 }
