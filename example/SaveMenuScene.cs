@@ -67,7 +67,8 @@ public static partial class Scenes {
 		Loc(menu.settingsButtons[7], "0006");
 
 		menu.erasePanel = Ui("ErasePrompt", canvas, false).gameObject;
-		menu.eraseText = Txt("EraseText", menu.erasePanel.transform, "Erase the save?");
+		menu.eraseText = Txt("EraseText", menu.erasePanel.transform, "Erase this save?");
+		menu.eraseText.gameObject.AddComponent<Localize_PlainText>().locID = "0009";
 		menu.erasePromptButtons = new[] { Btn("ButtonYes", menu.erasePanel.transform, "Yes", f.ConfirmErase), Btn("ButtonNo", menu.erasePanel.transform, "No", f.CloseErasePrompt) };
 		menu.resoPanel = Ui("ResolutionPrompt", canvas, false).gameObject;
 		menu.resopromptText = Txt("ResolutionText", menu.resoPanel.transform);

@@ -94,6 +94,7 @@ public class MainMenuTests {
 		Game.Run("Escape", "DownArrow", "Return", "RightArrow");
 		Assert.Equal("finnish", Settings.languages.language);
 		Assert.Equal("Pelaa", menu.mainmenutButtons[0].Find("label").GetComponent<TextMeshProUGUI>().text);
+		Assert.Equal("Poistetaanko tallennus?", menu.eraseText.text);
 
 		Resolution before = Screen.currentResolution;
 		Game.Run("DownArrow", "RightArrow", "Return");
