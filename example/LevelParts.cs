@@ -72,8 +72,7 @@ public static class LevelParts {
 	public static GameObject Item(string name, Transform parent = null) {
 		GameObject g = parent == null ? Host.Prefab(name) : Go(name, parent);
 		g.tag = "Pickup";
-		Rigidbody rb = g.AddComponent<Rigidbody>();
-		rb.useGravity = false;
+		g.AddComponent<Rigidbody>();
 		BoxCollider c = g.AddComponent<BoxCollider>();
 		c.size = new Vector3(0.4f, 0.4f, 0.4f);
 		Health h = g.AddComponent<Health>();
@@ -122,9 +121,7 @@ public static class LevelParts {
 		string root = name == "Player_Autohostess" ? "Player_AutoHostess" : name;
 		GameObject g = Host.Prefab(root);
 		g.tag = "Player";
-		Rigidbody rb = g.AddComponent<Rigidbody>();
-		rb.useGravity = false;
-		rb.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
+		g.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
 		CapsuleCollider body = g.AddComponent<CapsuleCollider>();
 		body.radius = 0.35f;
 		body.height = 1.6f;
@@ -232,11 +229,17 @@ public static class LevelParts {
 		return g;
 	}
 
-	// The level layout: cabin seats towards -x, galley at the front (x < -2), stations along its walls
+	// The level layout: cabin seats towards -x, galley at the front (x < -2), stations along its walls; the cabin's floor
+	// and walls (inner faces at x -17.5 and 13.5, z -3.5 and 3.5) are solid boxes
 
 	public static GameObject LevelPrefab(string name) {
 		GameObject root = Host.Prefab(name);
 		Transform t = root.transform;
+		Solid("Floor", t, new Vector3(-2, -1, 0), new Vector3(35, 1, 11));
+		Solid("Wall", t, new Vector3(-19.5f, 0, 0), new Vector3(4, 3, 11));
+		Solid("Wall", t, new Vector3(15.5f, 0, 0), new Vector3(4, 3, 11));
+		Solid("Wall", t, new Vector3(-2, 0, -5.5f), new Vector3(35, 3, 4));
+		Solid("Wall", t, new Vector3(-2, 0, 5.5f), new Vector3(35, 3, 4));
 		Instances ins = root.AddComponent<Instances>();
 		ins.seatsParent = Go("Seats", t);
 		for (int i = 0; i < 16; i++) {
@@ -359,7 +362,7 @@ public static class LevelParts {
 				ct.teleportIn = Effect("In", pad.transform);
 				ct.teleportOut = Effect("Out", pad.transform);
 				Audio(pad);
-				Container it = Table(t, i == 1 ? new Vector3(-16, 0, -1.8f) : new Vector3(12.5f, 0, -2.2f));
+				Container it = Solid("Container", t, i == 1 ? new Vector3(-16, 0, -1.8f) : new Vector3(12.5f, 0, -2.2f), new Vector3(0.8f, 0.3f, 0.8f), true).AddComponent<Container>();		// a pad
 				it.itemTeleporter = true;
 				it.teleporterIndex = i;
 				it.teleporterCounterpartIndex = 3 - i;

@@ -41,9 +41,7 @@ public static partial class Scenes {
 		control.plane = plane;
 		foreach (float x in new[] { 2.25f, 11f }) {		// the carts that slide while the plane tilts
 			GameObject cart = L.Solid("Cart", null, new Vector3(x, 0, -2.2f), new Vector3(0.8f, 1.2f, 0.6f));
-			Rigidbody rb = cart.AddComponent<Rigidbody>();
-			rb.useGravity = false;
-			rb.constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
+			cart.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
 			cart.AddComponent<SlidingObject>();
 			plane.sideWaysTiltingObjects.Add(cart.transform);
 		}
@@ -84,6 +82,7 @@ public static partial class Scenes {
 
 		LevelEnd end = Go("LevelEnd").AddComponent<LevelEnd>();
 		end.transform.position = new Vector3(0, -50, 0);
+		L.Solid("Floor", end.transform, new Vector3(0, -1, 0), new Vector3(30, 1, 30));
 		GameObject endCam = Go("EndCamera", end.transform, "MainCamera");		// Camera.main once Control turns its camera off
 		end.cam = end.endCamera = endCam.AddComponent<Camera>();
 		endCam.SetActive(false);

@@ -425,7 +425,7 @@ public class Throwing : MonoBehaviour {
 
 	void Release (float speed) {
 		GameObject g = Drop();
-		g.transform.position = transform.position + transform.forward;
+		g.transform.position = transform.position + transform.forward + Vector3.up * 0.6f;
 		foreach (Collider k in g.GetComponentsInChildren<Collider>()) {
 			k.enabled = true;
 		}

@@ -104,7 +104,7 @@ public class LevelEventsTests {
 		Passenger passenger = control.passengers[0];
 		control.players[0].transform.position = new Vector3(2.25f, 0, 0);		// in the first cart's path
 		passenger.transform.position = new Vector3(2.25f, 0, 1.2f);
-		GameObject coffee = Item("Coffee", new Vector3(-3, 1, 2));
+		GameObject coffee = Item("Coffee", new Vector3(-3, 0.2f, 2));		// lying on the floor
 		Game.Run("wait 1");
 		coffee.transform.position = new Vector3(11, 0.5f, 0);		// in the second's
 		Game.Run("wait 150");
@@ -113,7 +113,7 @@ public class LevelEventsTests {
 		Assert.True(control.players[0].GetComponent<Throwing>().dead);
 		Assert.Equal("resurrecting", passenger.state);
 		Assert.True(coffee == null);
-		Near(new Vector3(-3, 1, 2), GameObject.Find("Coffee(Clone)").transform.position);		// a new one where it was made
+		Near(new Vector3(-3, 0.2f, 2), GameObject.Find("Coffee(Clone)").transform.position);		// a new one where it was made
 		Game.Run("wait 220");
 		Assert.False(control.plane.tilting);
 		Transform cart = control.plane.sideWaysTiltingObjects[0];

@@ -257,19 +257,14 @@ public class PlayersAndStationsTests {
 		GameObject hostess = Player;
 		Walk(0, 1);
 		Near(new Vector3(-5, 0, 0.2f), hostess.transform.position);
-		Host.Press(KeyCode.UpArrow);
-		Host.Press(KeyCode.Return);		// cA sprints
-		Program.Frames(12);
-		Host.Release(KeyCode.UpArrow);
-		Host.Release(KeyCode.Return);
-		Program.Frames(1);
+		Game.Run("UpArrow+Return 12");		// cA sprints
 		Assert.True(hostess.transform.position.z > 1.6f);
 
 		Take("Coffee");
 		Drop();
 		GameObject coffee = Named<Health>("Coffee").gameObject;
 		Assert.Null(Hands.heldObj);
-		Near(new Vector3(-2, 0, 1), coffee.transform.position);
+		Near(new Vector3(-2, 0.2f, 1), coffee.transform.position);		// put down: it lies on the floor
 		Use();
 		Assert.Same(coffee, Hands.heldObj);
 
@@ -279,12 +274,19 @@ public class PlayersAndStationsTests {
 		Assert.Same(coffee, hostess.GetComponent<Throwing>().heldObj);
 		Take("Juice");
 		GameObject juice = Hands.heldObj;
+		Player.transform.rotation = Quaternion.LookRotation(Vector3.back);		// towards the aisle
+		Vector3 from = Player.transform.position;
 		Game.Run("RightAlt", "RightControl");		// throws; a press within 0.25 s does nothing
 		Assert.Null(Hands.heldObj);
 		Assert.True(Settings.metagame.throwUsed);
-		Assert.Equal(Player.transform.forward * Hands.throwSpeed, juice.GetComponent<Rigidbody>().velocity);
-		Assert.True(juice.GetComponent<Collider>().enabled);
 		Assert.Equal(1, Hands.interactionPressed);
+		Game.Run("wait 60");		// it lands on the floor a few units away and lies still
+		Assert.Equal(0.2f, juice.transform.position.y, 3);
+		Assert.InRange(Vector3.Distance(from, juice.transform.position), 2f, 5f);
+		Assert.Equal(Vector3.zero, juice.GetComponent<Rigidbody>().velocity);
+		Face(juice.transform, Vector3.back);
+		Use();
+		Assert.Same(juice, Hands.heldObj);
 		NoException();
 	}
 

@@ -8,7 +8,7 @@ namespace Steamworks
 	{
 		static readonly HashSet<string> unlocked = new HashSet<string>();
 		public static bool RequestCurrentStats() => true;
-		public static bool SetAchievement(string name) { unlocked.Add(name); return true; }
+		public static bool SetAchievement(string name) { if (unlocked.Add(name)) Debug.Log("Achievement unlocked: " + name); return true; }
 		public static bool GetAchievement(string name, out bool achieved) { achieved = unlocked.Contains(name); return true; }
 		public static bool StoreStats() => true;
 		public static bool ResetAllStats(bool achievementsToo) { if (achievementsToo) unlocked.Clear(); return true; }

@@ -27,11 +27,11 @@ namespace UnityEngine {
 	}
 
 	public static class QualitySettings {
-		static int level = 2;
-		public static string[] names => new[] { "Low", "Medium", "High" };
+		static int level = 5;
+		public static string[] names => new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
 		public static int GetQualityLevel() => level;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Math.Clamp(index, 0, 2);
-		internal static void Reset() => level = 2;
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Math.Clamp(index, 0, 5);
+		internal static void Reset() => level = 5;
 	}
 
 	public static class Cursor {

@@ -89,7 +89,7 @@ namespace UnityEngine {
 		}
 		internal static void EnabledChanged(Behaviour b) {
 			if (deferring > 0 || !b.awoken || b.destroyed || !b.go.activeInHierarchy) return;
-			if (b.en) Wake(b); else if (b.onEnabled) { b.onEnabled = false; Call(b, L(b).OnDisable); if (b is MonoBehaviour mb) Coroutines.Stop(mb, c => true); }
+			if (b.en) Wake(b); else if (b.onEnabled) { b.onEnabled = false; Call(b, L(b).OnDisable); }
 		}
 		static void Starts() {
 			for (int i = 0, n = pending.Count; i < n; i++) {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Physics, RaycastHit and Collision (plain: raycasts against boxes/spheres; Step moves bodies and sends trigger/collision enter/exit).
+// Stand-in for Unity's Physics, RaycastHit and Collision (plain: raycasts against boxes/spheres; Step moves bodies, pushes them out of solids and sends trigger/collision enter/exit).
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 namespace UnityEngine {
@@ -80,9 +80,19 @@ namespace UnityEngine {
 
 		internal static void Step() {
 			float dt = Time.fixedDeltaTime;
+			var moved = new HashSet<Rigidbody>();
 			foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
-				if (!rb.isKinematic && rb.gameObject.activeInHierarchy && rb.GetComponent<Joint>() == null) rb.Move(dt);
+				if (!rb.isKinematic && rb.gameObject.activeInHierarchy && rb.GetComponent<Joint>() == null) { rb.Move(dt); moved.Add(rb); }
 			var cols = LiveColliders();
+			var solids = cols.FindAll(c => !c.isTrigger && c.attachedRigidbody == null);
+			var resting = new HashSet<Rigidbody>();
+			foreach (var c in cols)
+				if (!c.isTrigger && c.attachedRigidbody is Rigidbody body && moved.Contains(body))
+					foreach (var s in solids) PushOut(body, c, s, resting);
+			foreach (var rb in resting) {
+				Vector3 slide = new Vector3(rb.velocity.x, 0f, rb.velocity.z);
+				rb.velocity = Vector3.MoveTowards(slide, Vector3.zero, (slide.magnitude + 1f) * slideBrake * dt) + Vector3.up * rb.velocity.y;
+			}
 			int n = cols.Count;
 			var bounds = new Bounds[n]; var bodies = new Rigidbody[n];
 			for (int i = 0; i < n; i++) { bounds[i] = cols[i].bounds; bodies[i] = cols[i].attachedRigidbody; }
@@ -104,6 +114,21 @@ namespace UnityEngine {
 				if (!pairs.ContainsKey(p)) Send(p.a, p.b, now[p], true);
 			pairs = now; order = nowOrder;
 		}
+
+		// Plain collision response: a moving body is pushed out of a solid along the shortest axis and loses its speed into it;
+		// pushed up, it rests on the solid and its sliding speed (+1) is braked by slideBrake a second, down to a stop.
+		const float slideBrake = 6f;
+		static void PushOut(Rigidbody body, Collider c, Collider solid, HashSet<Rigidbody> resting) {
+			Bounds a = c.bounds, b = solid.bounds;
+			Vector3 plus = b.max - a.min, minus = a.max - b.min, d = Vector3.Min(plus, minus);		// the way out along +axis, -axis
+			if (d.x <= 1e-4f || d.y <= 1e-4f || d.z <= 1e-4f) return;
+			Vector3 n = d.x <= d.y && d.x <= d.z ? new Vector3(plus.x < minus.x ? 1 : -1, 0, 0) : d.y <= d.z ? new Vector3(0, plus.y < minus.y ? 1 : -1, 0) : new Vector3(0, 0, plus.z < minus.z ? 1 : -1);
+			body.transform.position += n * Mathf.Min(d.x, Mathf.Min(d.y, d.z));
+			float into = Vector3.Dot(body.velocity, n);
+			if (into < 0f) body.velocity -= n * into;
+			if (n.y > 0f) resting.Add(body);
+		}
+
 		static void Send(Collider a, Collider b, bool trigger, bool enter) {
 			if (trigger) { To(a, enter ? "OnTriggerEnter" : "OnTriggerExit", b); if (a != null && b != null) To(b, enter ? "OnTriggerEnter" : "OnTriggerExit", a); return; }
 			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rigidbody (plain: keeps its state; a non-kinematic body moves by its velocity each fixed step, no gravity or collision response).
+// Stand-in for Unity's Rigidbody (plain: keeps its state; a non-kinematic body falls by Physics.gravity and moves by its velocity each fixed step).
 namespace UnityEngine {
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
@@ -19,6 +19,7 @@ namespace UnityEngine {
 			velocity += mode == ForceMode.Force ? f * (Time.fixedDeltaTime / m) : mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : mode == ForceMode.Impulse ? f / m : f;
 		}
 		internal void Move(float dt) {
+			if (useGravity) velocity += Physics.gravity * dt;
 			velocity *= Mathf.Max(0f, 1f - drag * dt);
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0f;		// a frozen axis keeps no speed, as in Unity
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
