@@ -23,11 +23,6 @@ public class Order
 		copy.ingredients = new List<string>(ingredients);
 		copy.cooked = new List<string>(cooked);
 		copy.childOrders = new List<Order>();
-		foreach (Order child in childOrders) {
-			Order childCopy = child.Copy();
-			childCopy.parentOrder = copy;
-			copy.childOrders.Add(childCopy);
-		}
 		return copy;
 	}
 }
