@@ -64,9 +64,6 @@ public class Throwing : MonoBehaviour {
 		if ((crewSeat != null || boxModeHostess) && playerMove.enabled) {		// got up (AutoHostessGoBackUp)
 			LeaveSeat();
 		}
-		if (heldObj == null) {
-			heldObj = null;
-		}
 		if (controlSet == null || !playerMove.enabled || down || Time.time - timeOfThrow < 0.25f) {
 			return;
 		}
