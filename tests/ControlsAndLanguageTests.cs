@@ -22,16 +22,6 @@ public class ControlsAndLanguageTests {
 	}
 
 	[Fact]
-	public void F5ResetsThePadsAndRebuildsTheKeyboardSets() {
-		Game.Start();
-		Game.Run("pad 1 Action2", "F5");
-		Assert.Null(Settings.metagame.inputDevices[1]);
-		Assert.NotNull(Settings.metagame.inputDevices[0]);
-		Assert.Equal("Left Arrow", Settings.metagame.controlSets[0].left.Bindings[0].Name);
-		Assert.Equal("A", Settings.metagame.controlSets[5].left.Bindings[0].Name);
-	}
-
-	[Fact]
 	public void ButtonHintShowsTheKeyOfAKeyboardSetAndTheGlyphOfAPad() {
 		Game.Start();
 		Game.Run("wait 70");

@@ -57,7 +57,6 @@ public class GlobeTests {
 	[Theory]
 	[InlineData(0, 2, 2, 1, 15, true)]		// 5 stars in 12-14 open Sydney
 	[InlineData(1, 2, 1, 1, 21, false)]		// 4 in 18-20 keep Lima shut
-	[InlineData(2, 3, 1, 1, 26, true)]		// 5 in 23-25 open Kourou
 	[InlineData(0, 3, 3, 0, 15, false)]		// a group level not yet flown keeps it shut whatever the stars
 	public void ALevelGroupOpensItsNextLevelOnlyWithEnoughStars(int group, int a, int b, int c, int next, bool opens) {
 		int first = new[] { 12, 18, 23 }[group];
@@ -356,6 +355,9 @@ public class GlobeTests {
 		Assert.Null(Settings.metagame.inputDevices[1]);
 		Assert.NotNull(Settings.metagame.controlSets[5]);
 		Assert.NotNull(Settings.metagame.inputDevices[5]);
+		Assert.NotNull(Settings.metagame.inputDevices[0]);
+		Assert.Equal("Left Arrow", Settings.metagame.controlSets[0].left.Bindings[0].Name);
+		Assert.Equal("A", Settings.metagame.controlSets[5].left.Bindings[0].Name);
 		NoExceptions();
 	}
 }

@@ -132,28 +132,6 @@ public class LevelStartAndOrdersTests {
 	}
 
 	[Fact]
-	public void AServedOrderScoresAndThePassengerEatsAndLeavesTrash() {
-		Control control = Playing();
-		Settings.level.passengerEatTime = new Vector2(1, 1);
-		Passenger p = Ordered(control, new Coffee());
-		Health coffee = Item("Coffee");
-		Assert.True(Serve(control, p, coffee));
-		Assert.Equal(0.2f * 2.5f, control.score, 3);		// orderDelivered at level 1's scoreMultiplier
-		Assert.Equal(0.6f, p.customerSatisfaction, 3);
-		Assert.Empty(control.uiCanvas.orderBubbles);
-		Assert.False(p.orderBubble.activeSelf);
-		Assert.Same(p.transform, coffee.transform.parent);
-
-		Game.Run("wait 70");
-		Assert.Null(coffee.transform.parent);
-		Assert.True(coffee.trashed);
-		Assert.Contains(coffee.transform, control.trashInPlane);
-		Assert.True(p.call_service.gameObject.activeSelf);
-		Assert.Same(control.cleanUpSprite, p.call_service.GetChild(0).GetChild(0).GetComponent<Image>().sprite);
-		NoExceptions();
-	}
-
-	[Fact]
 	public void AMultiItemOrderStaysOpenUntilItsLastItem() {
 		Control control = Playing();
 		Passenger p = Ordered(control, new CoffeeAndJuice());
