@@ -14,6 +14,7 @@ public static partial class Scenes {
 		cam.AddComponent<Animation>();
 		Audio(cam);
 		MainMenuControl menu = cam.AddComponent<MainMenuControl>();
+		menu.interactive = false;		// as the scene stores it: the splash's end turns the menu on
 		MainMenuButtonFunctions f = cam.AddComponent<MainMenuButtonFunctions>();
 		menu.audioMixer = new AudioMixer();
 		menu.shuffle = Audio(Go("Shuffle", cam.transform));
@@ -59,6 +60,9 @@ public static partial class Scenes {
 		menu.qualitySlider = Sld("QualitySlider", settings, 0, 5);
 		menu.musicSlider = Sld("MusicSlider", settings, -20, 0);
 		menu.soundSlider = Sld("SoundSlider", settings, -20, 0);
+		Tmp("label", menu.qualitySlider.transform, "Quality");		// the row's label the cursor highlights
+		Tmp("label", menu.musicSlider.transform, "Music");
+		Tmp("label", menu.soundSlider.transform, "Sound");
 		menu.settingsButtons = new[] {
 			language, Btn("ButtonResolution", settings, "Resolution", () => f.FlipResolutions(1)), (RectTransform)menu.qualitySlider.transform,
 			(RectTransform)menu.musicSlider.transform, (RectTransform)menu.soundSlider.transform,

@@ -19,8 +19,9 @@ public class MainMenuTests {
 		MainMenuControl menu = Game.Find<MainMenuControl>();
 		Assert.Equal(1, menu.splashStage);
 		Assert.True(menu.videoPlayer.gameObject.activeSelf);
-		Game.Run("wait 240");
+		Game.Run("wait 100", "Return", "wait 138");		// Return under the logo does nothing
 		Assert.Equal(6, menu.splashStage);
+		Assert.False(menu.playScreen.activeSelf);
 		Assert.True(Settings.splashShown);
 		Assert.False(menu.companyFadeMask.gameObject.activeSelf);
 		Assert.True(menu.GetComponent<AudioSource>().isPlaying);
@@ -108,6 +109,7 @@ public class MainMenuTests {
 		Assert.Equal(-2f, music);
 		Assert.Equal(-2f, FileBasedPrefs.GetFloat("MusicVolume", 0f));
 		Assert.Equal(-1f, FileBasedPrefs.GetFloat("SoundVolume", 0f));
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));		// the slider rows have their labels
 
 		Game.Start(freshSaves: false);
 		menu = Game.Find<MainMenuControl>();
