@@ -9,15 +9,6 @@ using L = LevelParts;
 
 public static partial class Scenes {
 	static void Level() {
-		if (Settings.level == null) {		// booted straight into the level: Control's own fallback, with level 1 as the lobby sets it
-			Settings.languages = new Settings.Localization();
-			Settings.level = new Settings.Level(1);
-			Settings.metagame.lastPlayedLevel = 1;
-			if (Settings.inControlObject == null) {
-				Settings.inControlObject = Object.Instantiate(Resources.Load<GameObject>("InControl/InControl"));
-			}
-		}
-
 		Transform rig = Go("CameraRig").transform;
 		rig.position = new Vector3(0, 14, -14);
 		GameObject cam = Go("Main Camera", rig, "MainCamera");
@@ -73,6 +64,8 @@ public static partial class Scenes {
 		refs.settingsPanel = SettingsPanel(ui, refs.audioMixer).gameObject;
 		refs.exitPrompt = Ui("ExitPrompt", ui, false).gameObject;
 		Txt("Text", refs.exitPrompt.transform, "Exit to the main menu?");
+		RectTransform yes = Btn("ButtonYes", refs.exitPrompt.transform, "Yes");		// confirms: Restart loads the main menu
+		yes.GetComponent<Button>().onClick.AddListener(yes.gameObject.AddComponent<Restart>().Pushed);
 		control.tutorialPanel = Ui("TutorialPanel", ui, false).gameObject.AddComponent<TutorialPanel>();
 		for (int i = 0; i < 16; i++) {
 			Txt("Text", Ui("Page" + i, control.tutorialPanel.transform), "Tutorial page " + i);

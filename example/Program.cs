@@ -1,6 +1,6 @@
 // The host: the part Unity's player does. It registers the scenes and prefabs built in code, runs the frame loop
-// from build index 0 (or the scene named as the first argument), presses the keys and pad controls read from
-// standard input and prints what the screen shows after each line.
+// from build index 0 (or the scene named in the arguments, or `level N`), presses the keys, pad controls and button
+// clicks read from standard input and prints what the screen shows after each line.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,7 @@ public static class Program {
 	static int logShown;
 
 	public static void Main(string[] args) {
-		Boot(args.Length > 0 ? args[0] : null);
+		Boot(args.Length > 0 ? string.Join(" ", args) : null);
 		Console.WriteLine(Screen());
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null) {
@@ -27,7 +27,7 @@ public static class Program {
 		}
 	}
 
-	// A fresh start of the program: registers everything and loads build index 0, or the named scene; runs the first frame.
+	// A fresh start of the program: registers everything and loads build index 0, the named scene or (`level N`) level N; runs the first frame.
 	public static void Boot(string scene = null) {
 		foreach (InputDevice pad in pads.Values) {
 			InputManager.DetachDevice(pad);
@@ -44,17 +44,30 @@ public static class Program {
 		if (scene == null) {
 			Host.Start();
 		}
+		else if (scene.StartsWith("level ")) {		// a GotoGame button with lvlNro = N (its Awake makes the metagame), what the main menu sets up, a click on it
+			GotoGame go = Build.Btn("GotoGame", null, null).gameObject.AddComponent<GotoGame>();
+			go.lvlNro = int.Parse(scene.Substring(6));
+			Settings.languages = new Settings.Localization();
+			Settings.inControlObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("InControl/InControl"));
+			Button button = go.GetComponent<Button>();
+			button.onClick.AddListener(go.Pressed);
+			button.onClick.Invoke();
+		}
 		else {
 			SceneManager.LoadScene(scene);
 		}
 		Host.Frame();
 	}
 
-	// One input line: `KEY[+KEY...] [FRAMES]`, `pad N CONTROL [FRAMES]` or `wait N`.
+	// One input line: `KEY[+KEY...] [FRAMES]`, `pad N CONTROL [FRAMES]`, `click NAME` or `wait N`.
 	public static void Run(string line) {
 		string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w[0] == "wait") {
 			Frames(int.Parse(w[1]));
+		}
+		else if (w[0] == "click") {		// a mouse click on the active Button of that name: its onClick runs
+			UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.isActiveAndEnabled && b.name == w[1]).onClick.Invoke();
+			Frames(1);
 		}
 		else if (w[0] == "pad") {
 			InputDevice pad = Pad(int.Parse(w[1]));

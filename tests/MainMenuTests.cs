@@ -26,7 +26,7 @@ public class MainMenuTests {
 		Assert.False(menu.companyFadeMask.gameObject.activeSelf);
 		Assert.True(menu.GetComponent<AudioSource>().isPlaying);
 
-		new GameObject("RestartButton").AddComponent<Restart>().Pushed();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
 		Game.Run("wait 1");
 		menu = Game.Find<MainMenuControl>();
 		Assert.Equal("SaveMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

@@ -4,12 +4,12 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // J17 serving by a player, J18 stations, J19 players: keyboard set 0 drives the single-player pair (AutoHostess, then
-// the second character) that a straight start at "level_01" brings. Layout: example/LevelParts.cs (1 unit = 12 frames).
+// the second character) that a straight start at level 1 brings. Layout: example/LevelParts.cs (1 unit = 12 frames).
 public class PlayersAndStationsTests {
 	static Control control;
 
 	static Control Level(int level = 1, string second = null) {
-		Game.Start("level_01");
+		Game.Start("level 1");
 		if (level != 1 || second != null) {
 			Settings.metagame.charactersSelected[1] = second ?? Settings.metagame.charactersSelected[1];
 			Settings.level = new Settings.Level(level) { control = Settings.level.control };		// the old scene runs its last frame
