@@ -11,6 +11,7 @@ public class GlobeTests {
 	static GlobeControl Globe(int[] stars, int last, int unlock = -1, int group = -1) {
 		Game.FreshSaves();
 		SaveSystem.EraseGame(0);
+		FileBasedPrefs.SetInt("Empty_0", 1);
 		for (int l = 1; l <= stars.Length; l++) {
 			FileBasedPrefs.SetInt("Level" + (l + 1) + "_0", stars[l - 1]);
 		}
@@ -275,8 +276,9 @@ public class GlobeTests {
 		Game.Start("Cinematic1");
 		Game.Run("wait 10");
 		Assert.Equal("Cinematic1", SceneManager.GetActiveScene().name);
-		Game.Run("Return", "wait 1");
+		Game.Run("Return", "wait 2");
 		Assert.Equal("globe", SceneManager.GetActiveScene().name);
+		Assert.Equal(Loc("0028") + " JFK!", Mission(Game.Find<GlobeControl>()));		// slot 0, never saved, was erased first
 
 		Game.Start("Cinematic3");
 		Game.Run("wait 420");
