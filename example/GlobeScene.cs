@@ -50,13 +50,13 @@ public static partial class Scenes {
 			gc.jetPrefabs[i].AddComponent<AutoMoveAndRotate>().moveUnitsPerSecond = new Vector3(1500 + 300 * i, 0, 0);
 		}
 
-		// The globe, with the earth (sites by latitude and longitude) inside it.
+		// The globe, with the earth (sites by latitude and longitude) inside it unturned: north along the globe's up, about which
+		// GlobeControl turns it for left/right, and longitude 0 towards the camera at the globe's rest rotation.
 		GameObject globe = Go("Globe");
 		globe.transform.position = new Vector3(0, 0, 15000);
 		globe.AddComponent<AutoMoveAndRotate>();		// no idle spin: the globe stays where the player left it
 		gc.globe = globe;
 		Transform earth = Go("Earth", globe.transform).transform;
-		earth.localRotation = Quaternion.Euler(26.6f, -97.6f, 26.7f);		// found by trial: the start turn to each new airport leaves it in front
 		gc.world = Go("World", earth, "World");
 		gc.world.AddComponent<SphereCollider>().radius = GlobeRadius;
 		Audio(gc.world).loop = true;

@@ -108,6 +108,16 @@ public class GlobeTests {
 	}
 
 	[Fact]
+	public void LeftAndRightKeepTheLatitudeSoTheArrowsReachAFarAirportAndOpenItsLobby() {
+		GlobeControl gc = Globe(Stars(26), 1);		// every airport open; the start faces New York
+		Game.Run("RightArrow 100", "UpArrow 41", "RightArrow 151");		// east over the Atlantic, north to 51 degrees, east to Astana
+		Assert.Same(gc.airports[10].gameObject, gc.selectedSite);
+		Game.Run("Return");
+		Assert.True(gc.levelSetup.gameObject.activeSelf);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void AHubShowsItsDestinationsOnTheBoardAndHidesItWhenLeft() {
 		GlobeControl gc = Globe(Stars(11, 3, 1, 0), 14, -1, 0);
 		CentralAirport hub = Object.FindObjectsOfType<CentralAirport>().First(h => h.name == "Asia Central");
