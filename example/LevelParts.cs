@@ -343,6 +343,10 @@ public static class LevelParts {
 		ins.toilet = toilet.AddComponent<Toilet>();
 		ins.toilet.doorAnimation = Go("Door", toilet.transform).AddComponent<Animation>();
 		Audio(toilet);
+		GameObject view = Go("Camera_U", t, "MainCamera");		// Instances' extra view on U (Y goes back), looking at player 1; Camera.main while on
+		view.transform.localPosition = new Vector3(-2, 6, -6);
+		ins.cam2_U = view.AddComponent<Camera>();
+		view.AddComponent<CameraLookAt>();
 
 		if (name == "Level_2_8_Objects") {		// the level with snakes (Settings sets its snakeFrequency)
 			GameObject snake = Host.Prefab("Snake");

@@ -448,14 +448,18 @@ public class LevelEventsTests {
 
 		Transform cloud = cam.GetComponentsInChildren<RollingCloud>().First().transform;
 		float x = cloud.position.x;
-		CameraLookAt looker = new GameObject("MovieCamera").AddComponent<CameraLookAt>();
 		GameObject smoke = Object.Instantiate(control.references.smokeBuffPrefab);
 		Game.Run("wait 2");
 		Assert.Equal(x + 2 * Settings.level.cloudSpeed, cloud.position.x, 2);
-		Near((control.players[0].transform.position - looker.transform.position).normalized, looker.transform.forward);
 		Assert.True(smoke != null);
 		Game.Run("wait 70");
 		Assert.True(smoke == null);		// gone once its particles stopped
+		Camera view = control.instances.cam2_U;		// the layout's extra camera: U makes it the view, looking at player 1; Y goes back
+		Game.Run("U");
+		Assert.True(view.enabled && !cam.GetComponent<Camera>().enabled);
+		Near((control.players[0].transform.position - view.transform.position).normalized, view.transform.forward);
+		Game.Run("Y");
+		Assert.True(cam.GetComponent<Camera>().enabled && !view.enabled);
 		NoException();
 
 		Game.Start("Cinematic1");
