@@ -20,6 +20,7 @@ public class GotoGame : MonoBehaviour
 	public void Pressed ()
 	{
         Settings.level = new Settings.Level(lvlNro);
+        Settings.metagame.lastPlayedLevel = lvlNro;
 		SceneManager.LoadScene("Level_01");
 	}
 }

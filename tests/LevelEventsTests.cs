@@ -10,10 +10,10 @@ public class LevelEventsTests {
 	// Starts level 1 (another level is built and loaded as the lobby does), past the loading screen and its tutorials
 	static Control Play(int level = 1, System.Action<Settings.Level> setup = null) {
 		Game.Start("level 1");
-		Settings.metagame.lastPlayedLevel = level;		// as the lobby sets it
 		if (level != 1 || setup != null) {
 			Game.Run("wait 1");
 			Settings.level = new Settings.Level(level);
+			Settings.metagame.lastPlayedLevel = level;
 			setup?.Invoke(Settings.level);
 			SceneManager.LoadScene("level_01");
 			Game.Run("wait 1");
