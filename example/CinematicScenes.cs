@@ -10,9 +10,7 @@ public static partial class Scenes {
 
 	static Action Cinematic(int n) => () => {
 		if (Settings.metagame == null) {		// booted straight into it: the slot and keyboards the previous scene would have set
-			if (FileBasedPrefs.GetInt("Empty_0", 0) == 0) {		// a slot never saved is erased first, as the menu's LoadSlot does
-				SaveSystem.EraseGame(0);
-			}
+			EraseSlot0IfNeverSaved();
 			SaveSystem.LoadGame(0);
 			Settings.inControlObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("InControl/InControl"));
 		}

@@ -23,8 +23,8 @@ public static partial class Scenes {
 		"CAY|Kourou|4.8|-52.4|25", "XTA|Area 51|37.2|-115.8|26" };
 
 	static void Globe() {
-		if (Settings.metagame == null && FileBasedPrefs.GetInt("Empty_0", 0) == 0) {		// booted straight in, GlobeControl loads slot 0: never saved, it is erased first as the menu's LoadSlot does
-			SaveSystem.EraseGame(0);
+		if (Settings.metagame == null) {		// booted straight in: GlobeControl loads slot 0
+			EraseSlot0IfNeverSaved();
 		}
 		GameObject cam = Go("Main Camera", null, "MainCamera");		// first, so GlobeControl wakes before the scripts that read Settings.metagame
 		cam.AddComponent<Camera>().backgroundColor = new Color(0.05f, 0.1f, 0.3f);

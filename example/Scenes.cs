@@ -16,6 +16,13 @@ public static partial class Scenes {
 		for (int i = 1; i <= 4; i++) Host.RegisterScene("Cinematic" + i, Cinematic(i));
 	}
 
+	// A scene booted straight into plays save slot 0: never saved, it is erased first, as the menu's LoadSlot does
+	static void EraseSlot0IfNeverSaved() {
+		if (FileBasedPrefs.GetInt("Empty_0", 0) == 0) {
+			SaveSystem.EraseGame(0);
+		}
+	}
+
 	// The input system's object, kept across scenes: InControlMain with the pad glyphs.
 	static GameObject InControlPrefab() {
 		GameObject go = Host.Prefab("InControl");
