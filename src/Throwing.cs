@@ -422,7 +422,7 @@ public class Throwing : MonoBehaviour {
 
 	void Release (float speed) {
 		GameObject g = Drop();
-		g.transform.position = transform.position + transform.forward + Vector3.up * 0.6f;
+		g.transform.position = transform.position + transform.forward + (g.GetComponent<Passenger>() == null ? Vector3.up * 0.6f : Vector3.zero);
 		foreach (Collider k in g.GetComponentsInChildren<Collider>()) {
 			k.enabled = true;
 		}

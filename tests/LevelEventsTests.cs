@@ -147,15 +147,27 @@ public class LevelEventsTests {
 		Game.Run("wait 2");
 	}
 
+	// player 0 picks the passenger up from the aisle and lets it go (Y) in front of it, over the hatch
+	static void CarriedOverHatch(Control control, Passenger p) {
+		Transform player = control.players[0].transform;
+		player.position = new Vector3(p.transform.position.x, 0, p.transform.position.z * 0.4f);
+		player.rotation = Quaternion.LookRotation(new Vector3(0, 0, p.transform.position.z));
+		Game.Run("wait 2", "RightControl", "wait 2");
+		Assert.Same(p.gameObject, control.players[0].GetComponent<Throwing>().heldObj);
+		player.position = new Vector3(6, 0, 0);
+		player.eulerAngles = new Vector3(0, 90, 0);
+		Game.Run("wait 2", "RightControl", "wait 2");
+	}
+
 	[Fact]
 	public void TheHatchLeverDropsWhatIsOverTheHatchAndAWholeChainSucceeds() {
 		Control control = Play();
 		Passenger[] chain = ParadropChain(control);
 		GameObject cup = Item("Coffee", new Vector3(7, 0.2f, 0));		// trash left on the hatch
 		control.trashInPlane.Add(cup.transform);
-		foreach (Passenger p in chain) {
-			OverHatch(p);
-		}
+		CarriedOverHatch(control, chain[0]);
+		OverHatch(chain[1]);
+		OverHatch(chain[2]);
 		OverHatch(control.players[1].transform);
 		Assert.True(control.references.paraDropIndicators[0].enabled);
 		Assert.True(control.players[1].GetComponent<Throwing>().dead);
