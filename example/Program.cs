@@ -45,6 +45,7 @@ public static class Program {
 			Host.Start();
 		}
 		else if (scene.StartsWith("level ")) {		// a GotoGame button with lvlNro = N (its Awake makes the metagame), what the main menu sets up, a click on it
+			Scenes.EraseSlot0IfNeverSaved();
 			GotoGame go = Build.Btn("GotoGame", null, null).gameObject.AddComponent<GotoGame>();
 			go.lvlNro = int.Parse(scene.Substring(6));
 			Settings.languages = new Settings.Localization();

@@ -16,8 +16,8 @@ public static partial class Scenes {
 		for (int i = 1; i <= 4; i++) Host.RegisterScene("Cinematic" + i, Cinematic(i));
 	}
 
-	// A scene booted straight into plays save slot 0: never saved, it is erased first, as the menu's LoadSlot does
-	static void EraseSlot0IfNeverSaved() {
+	// A scene or level booted straight into plays save slot 0: never saved, it is erased first, as the menu's LoadSlot does
+	public static void EraseSlot0IfNeverSaved() {
 		if (FileBasedPrefs.GetInt("Empty_0", 0) == 0) {
 			SaveSystem.EraseGame(0);
 		}

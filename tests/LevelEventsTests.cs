@@ -414,6 +414,7 @@ public class LevelEventsTests {
 		Assert.Equal(1, FileBasedPrefs.GetInt("Level7_0", 0));
 		Assert.Equal("globe", FastEndScene(6, 0));
 		Assert.Equal("Cinematic2", FastEndScene(14, 1, () => {		// the last of group 0 (12-14) with 5 stars in the group
+			FileBasedPrefs.SetInt("CurrentLvlGroup_0", 0);
 			FileBasedPrefs.SetInt("Level13_0", 2);
 			FileBasedPrefs.SetInt("Level14_0", 2);
 		}));
