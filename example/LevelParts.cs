@@ -324,7 +324,9 @@ public static class LevelParts {
 		m.ingredientContainer1 = Table(shaker.transform, new Vector3(-1, 0, 0));
 		m.ingredientContainer2 = Table(shaker.transform, new Vector3(1, 0, 0));
 		m.spawnPoint = Spot("SpawnPoint", shaker.transform, new Vector3(0, 1, -0.6f));
-		m.spawnPoint.gameObject.AddComponent<BoxCollider>().enabled = false;
+		BoxCollider spawnTrigger = m.spawnPoint.gameObject.AddComponent<BoxCollider>();		// the ready shake, seen in front, blocks nobody
+		spawnTrigger.isTrigger = true;
+		spawnTrigger.enabled = false;
 		m.items = shakes.Select(s => Item(s)).ToArray();
 		m.acceptedItems.AddRange(new[] { "ingredient_strawberry", "ingredient_blueberry", "ingredient_banana", "VomitBag_Used" });
 		m.startSound = new AudioClip();
