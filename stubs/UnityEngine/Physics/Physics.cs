@@ -111,7 +111,7 @@ namespace UnityEngine {
 			foreach (var p in order)
 				if (!now.ContainsKey(p) && Live(p.a) && Live(p.b)) Send(p.a, p.b, pairs[p], false);
 			foreach (var p in nowOrder)
-				if (!pairs.ContainsKey(p)) Send(p.a, p.b, now[p], true);
+				if (!pairs.ContainsKey(p) && Live(p.a) && Live(p.b)) Send(p.a, p.b, now[p], true);
 			pairs = now; order = nowOrder;
 		}
 
