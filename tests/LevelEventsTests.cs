@@ -147,7 +147,7 @@ public class LevelEventsTests {
 		Game.Run("wait 2");
 	}
 
-	// player 0 picks the passenger up from the aisle and lets it go (Y) in front of it, over the hatch
+	// player 0 picks the passenger up (Y) from the aisle and carries it onto the open hatch: falling, it lets go of it
 	static void CarriedOverHatch(Control control, Passenger p) {
 		Transform player = control.players[0].transform;
 		player.position = new Vector3(p.transform.position.x, 0, p.transform.position.z * 0.4f);
@@ -156,7 +156,8 @@ public class LevelEventsTests {
 		Assert.Same(p.gameObject, control.players[0].GetComponent<Throwing>().heldObj);
 		player.position = new Vector3(6, 0, 0);
 		player.eulerAngles = new Vector3(0, 90, 0);
-		Game.Run("wait 2", "RightControl", "wait 2");
+		Game.Run("wait 2");
+		Assert.True(control.players[0].GetComponent<Throwing>().dead);
 	}
 
 	[Fact]
