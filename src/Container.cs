@@ -119,6 +119,7 @@ public class Container : MonoBehaviour {
         progressRenderer.enabled = true;
         chopperPos = throwing.transform.position;
         canBeInteractedWith = false;
+        GameObject knife = throwing.heldObj;
         throwing.heldObj.GetComponent<Renderer>().enabled = false;
         choppable.audioSource.Play();
         throwing.animator.SetBool("chopping", true);
@@ -126,11 +127,11 @@ public class Container : MonoBehaviour {
         float choppingSpeed = Settings.metagame.choppingSpeed;
         while (progressRenderer.materials[1].GetFloat("_Progress") < 1f) {
             progressRenderer.materials[1].SetFloat("_Progress", progressRenderer.materials[1].GetFloat("_Progress") + choppingSpeed);
-            if (Vector3.Distance(chopperPos, throwing.transform.position) > 0.2f || throwing.heldObj.name != "Chopping_Knife" || heldObj == null) {
+            if (Vector3.Distance(chopperPos, throwing.transform.position) > 0.2f || throwing.heldObj != knife || heldObj == null) {
                 progressRenderer.enabled = false;
                 choppable.audioSource.Stop();
                 canBeInteractedWith = true;
-                throwing.heldObj.GetComponent<Renderer>().enabled = true;
+                knife.GetComponent<Renderer>().enabled = true;
                 throwing.animator.SetBool("chopping", false);
                 StopAllCoroutines();
             }
@@ -138,7 +139,7 @@ public class Container : MonoBehaviour {
         }
 
         choppable.audioSource.Stop();
-        throwing.heldObj.GetComponent<Renderer>().enabled = true;
+        knife.GetComponent<Renderer>().enabled = true;
         throwing.animator.SetBool("chopping", false);
         canBeInteractedWith = true;
 

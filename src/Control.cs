@@ -279,8 +279,8 @@ public class Control : MonoBehaviour {
 		seatsParent = instances.seatsParent;
 		passengerSeats = seatsParent.GetComponentsInChildren<PassengerSeat>();
 		var freeSeats = passengerSeats.ToList();
-		if (Settings.level.passengerCount > freeSeats.Count) {
-			Settings.level.passengerCount = freeSeats.Count;
+		if (Settings.level.passengerCount > freeSeats.Count - Settings.level.specialPassengers.Count) {
+			Settings.level.passengerCount = freeSeats.Count - Settings.level.specialPassengers.Count;
 		}
 
 		for (int i = 0; i < Settings.level.passengerCount; i++){
@@ -1099,11 +1099,11 @@ public class Control : MonoBehaviour {
 					starsAudioSource.Play();
 					break;
 				case 1:
-					starsAudioSource.clip = references.oneStarGained[UnityEngine.Random.Range (0, references.twoStarsGained.Length)];
+					starsAudioSource.clip = references.twoStarsGained[UnityEngine.Random.Range (0, references.twoStarsGained.Length)];
 					starsAudioSource.Play();
 					break;
 				case 2:
-					starsAudioSource.clip = references.oneStarGained[UnityEngine.Random.Range (0, references.threeStarsGained.Length)];
+					starsAudioSource.clip = references.threeStarsGained[UnityEngine.Random.Range (0, references.threeStarsGained.Length)];
 					starsAudioSource.Play();
 					break;
 			}
@@ -1453,6 +1453,10 @@ public class Control : MonoBehaviour {
 
 				yield return new WaitForSeconds (0.4f);
 			}
+		}
+
+		while (trashInPlane.Count > 0) {
+			EndDropTrash();
 		}
 
 		yield return new WaitForSeconds(4f);

@@ -86,6 +86,7 @@ public class Kid : MonoBehaviour {
 					kidTarget = control.instances.listForStuffForKidToUse[rand];
 					if (kidTarget != previousKidTarget && kidTarget != null) {
 						Debug.Log("machines ");
+						kidTargetRigidbody = kidTarget.GetComponent<Rigidbody>();
 						StartKidWalkEvent (kidTarget.position);
 					}else{
 						ResolveKidAction(); //call new kid action

@@ -27,13 +27,13 @@ public class Luggage : MonoBehaviour {
 	}
 
 	public void EnteredInFront () {
-		StopAllCoroutines();
+		StopCoroutine("DeactivateCallService");
 		call_service.transform.position = new Vector3(0,2f,-0.65f) + transform.position;
 		call_service.gameObject.SetActive(true);
 	}
 
 	public void ExitedInFront () {
-		StartCoroutine (DeactivateCallService());
+		StartCoroutine ("DeactivateCallService");
 	}
 
 	IEnumerator DeactivateCallService () {

@@ -227,7 +227,7 @@ public class Shakes_Plane : MonoBehaviour
 							}
 						}
 						foreach (Transform trash in control.trashInPlane) {
-							Health trashHealth = trash.GetComponent<Health>();
+							Health trashHealth = trash != null ? trash.GetComponent<Health>() : null;
 							if (trash != null && trash.name != "Luggage" && trashHealth.currentConveyor == null) {
 								trash.GetComponent<Rigidbody>().AddForce(new Vector3(0f, 0f, 10f));
 							}
@@ -256,7 +256,7 @@ public class Shakes_Plane : MonoBehaviour
 							}
 						}
 						foreach (Transform trash in control.trashInPlane) {
-							Health trashHealth = trash.GetComponent<Health>();
+							Health trashHealth = trash != null ? trash.GetComponent<Health>() : null;
 							if (trash != null && trash.name != "Luggage" && trashHealth.currentConveyor == null) {
 								trash.GetComponent<Rigidbody>().AddForce(new Vector3(0f, 0f, -10f));
 							}
@@ -285,7 +285,7 @@ public class Shakes_Plane : MonoBehaviour
 							}
 						}
 						foreach (Transform trash in control.trashInPlane) {
-							Health trashHealth = trash.GetComponent<Health>();
+							Health trashHealth = trash != null ? trash.GetComponent<Health>() : null;
 							if (trash != null && trash.name != "Luggage" && trashHealth.currentConveyor == null) {
 								trash.GetComponent<Rigidbody>().AddForce(new Vector3(10f, 0f, 0f));
 							}
@@ -313,7 +313,7 @@ public class Shakes_Plane : MonoBehaviour
 							}
 						}
 						foreach (Transform trash in control.trashInPlane) {
-							Health trashHealth = trash.GetComponent<Health>();
+							Health trashHealth = trash != null ? trash.GetComponent<Health>() : null;
 							if (trash != null && trash.name != "Luggage" && trashHealth.currentConveyor == null) {
 								trash.GetComponent<Rigidbody>().AddForce(new Vector3(-10f, 0f, 0f));
 							}

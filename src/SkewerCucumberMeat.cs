@@ -10,6 +10,7 @@ public class SkewerCucumberMeat : Order
         ingredients.Add(string.Empty);
         cooked.Add(string.Empty);
         cooked.Add("CucumberChop");
+        cooked.Add("MeatChop");
         orderType = "food";
         waitTime = 40f;
         orderSpriteIndex = 53;

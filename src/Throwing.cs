@@ -97,7 +97,7 @@ public class Throwing : MonoBehaviour {
 	}
 
 	void OnTriggerExit (Collider other) {
-		if (!collidersInFrontList.Contains(other) || front.bounds.Intersects(other.bounds)) {
+		if (!collidersInFrontList.Contains(other) || (other.isTrigger && front.bounds.Intersects(other.bounds))) {
 			return;
 		}
 		collidersInFrontList.Remove(other);

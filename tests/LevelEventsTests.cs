@@ -275,6 +275,17 @@ public class LevelEventsTests {
 		Until(() => lever.state == "red", 600);
 		Assert.Equal("red", lever.state);
 		Assert.Null(kid.heldObj);		// dropped the cup first
+
+		control = Play(1, l => { l.specialPassengers.Add(PT.kid); l.kidBadBehaviourChance = l.kidTargetMachinesChance = 1.1f; });
+		kid = control.specialPassengers.Single();		// a new kid whose first mischief is a loose bag in its list
+		GameObject bag = Item("Coffee", new Vector3(3, 0.2f, 0));
+		control.instances.listForStuffForKidToUse.Clear();
+		control.instances.listForStuffForKidToUse.Add(bag.transform);
+		control.trashInPlane.Add(bag.transform);
+		kid.navMeshAgent.speed = 10;
+		kid.ResolveSpecialPassengerAction();
+		Until(() => kid.heldObj != null, 300);
+		Assert.Same(bag, kid.heldObj);
 		NoException();
 	}
 
@@ -361,7 +372,9 @@ public class LevelEventsTests {
 		}
 		Assert.Equal(0, Stars(limits[0] - 0.001f));
 		Assert.Equal(1, Stars(limits[0]));
+		Assert.Contains(control.GetComponents<AudioSource>(), a => control.references.twoStarsGained.Contains(a.clip));
 		Assert.Equal(2, Stars(limits[1]));
+		Assert.Contains(control.GetComponents<AudioSource>(), a => control.references.threeStarsGained.Contains(a.clip));
 		Assert.Equal(3, Stars(limits[2]));
 		Assert.Equal(limits[2], control.score);
 		Assert.Equal(3, Stars(limits[2] + 5));
@@ -390,6 +403,11 @@ public class LevelEventsTests {
 		Assert.Equal(2 + Settings.level.trashAtTheEndReduction * Settings.level.scoreMultiplier, control.score, 3);
 		Assert.Equal(control.levelEnd.trashDropOffPoint.position.y, loose.transform.position.y, 3);
 		Assert.Equal(0f, ignored.transform.position.y + taken.transform.position.y);
+
+		Control fast = null;		// trash left when A skips the walk-out counts too
+		FastEndScene(1, 0, () => (fast = Game.Find<Control>()).trashInPlane.Add(Item("Coffee", Vector3.zero).transform));
+		Assert.Equal("1", fast.levelEnd.trashCounter.text);
+		Assert.False(Settings.level.noTrashAtTheEnd);
 	}
 
 	// plays the level to its end at the given stars, skips the walk-out with A (FastEnd) and gives the scene that follows

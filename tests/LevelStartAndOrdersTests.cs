@@ -92,6 +92,12 @@ public class LevelStartAndOrdersTests {
 		Assert.False(control.loadingScreen.activeSelf);
 		Assert.True(control.musicSource.isPlaying);
 		Assert.True(control.planeAmbienceSource.isPlaying);
+		Luggage bag = control.instances.luggages[0];		// a player in front of a bag in its first half second
+		Vector3 dir = new Vector3(0, 0, Mathf.Sign(bag.transform.position.z));
+		control.players[0].transform.position = new Vector3(bag.transform.position.x, 0, bag.transform.position.z) - dir * 0.9f;
+		control.players[0].transform.rotation = Quaternion.LookRotation(dir);
+		Game.Run("wait 40");
+		Assert.False(bag.GetComponent<Rigidbody>().isKinematic);
 		Game.Run("wait 200");		// the fade-in, then level 1's tutorials 2 and 3 in turn
 		Assert.False(control.fadeImage.gameObject.activeSelf);
 		Assert.True(control.tutorialPanel.transform.GetChild(2).gameObject.activeSelf);
@@ -99,6 +105,13 @@ public class LevelStartAndOrdersTests {
 		Game.Run("Return", "wait 10");
 		Assert.True(control.tutorialPanel.transform.GetChild(3).gameObject.activeSelf);
 		Assert.Equal(new[] { 2, 3 }, Settings.metagame.shownTutorials);
+
+		Settings.level = new Settings.Level(1) { passengerCount = 16, specialPassengers = { Passenger.PassengerType.kid } };		// all 16 seats
+		SceneManager.LoadScene("level_01");
+		Game.Run("wait 1");
+		control = Game.Find<Control>();
+		Assert.Equal(15, control.passengers.Count);
+		Assert.Single(control.specialPassengers);
 		NoExceptions();
 	}
 
@@ -167,6 +180,18 @@ public class LevelStartAndOrdersTests {
 		Assert.Equal(0.1f, p.customerSatisfaction, 3);
 		Assert.Contains(p.orderBubble, control.uiCanvas.orderBubbles);
 		Assert.Equal(new[] { string.Empty, "Juice" }, p.currentOrder.ingredients);
+
+		Passenger q = control.passengers[1];		// a grilled cucumber-meat skewer is the cucumber-meat skewer ordered
+		q.SetOrder(new SkewerCucumberMeat(), -1);
+		Skewer skewer = Object.FindObjectOfType<Skewer>();
+		foreach (string food in new[] { "Cucumber", "Meat" }) {
+			Health chop = Object.Instantiate(Item(food).GetComponent<Choppable>().chopPrefab).GetComponent<Health>();
+			chop.name = food + "Chop";
+			chop.Cooked();
+			skewer.AddIngredient(chop.gameObject);
+		}
+		Assert.True(Serve(control, q, skewer.GetComponent<Health>()));
+		Assert.True(q.currentOrder.ready);
 	}
 
 	[Fact]

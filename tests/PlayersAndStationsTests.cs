@@ -109,6 +109,14 @@ public class PlayersAndStationsTests {
 		Assert.True(table.canBeInteractedWith);
 		Assert.False(table.progressRenderer.enabled);
 		Assert.Equal("Meat", table.heldObj.name);
+		GameObject knife = Hands.heldObj;
+		Face(table, Vector3.back);
+		Game.Run("RightControl", "wait 30", "RightControl", "wait 30");		// Y again lets the knife go: the chop stops
+		Assert.Null(Hands.heldObj);
+		Assert.True(table.canBeInteractedWith && knife.GetComponent<Renderer>().enabled);
+		Face(knife.transform, Vector3.forward);
+		Use();
+		Assert.Same(knife, Hands.heldObj);
 		Face(table, Vector3.back);
 		Game.Run("RightControl", "wait 110");
 		Assert.Null(table.heldObj);
@@ -287,6 +295,18 @@ public class PlayersAndStationsTests {
 		Face(juice.transform, Vector3.back);
 		Use();
 		Assert.Same(juice, Hands.heldObj);
+
+		Player.transform.rotation = Quaternion.identity;
+		GameObject ball = new GameObject("Ball");		// round: off the front's corner it stops touching inside the front's bounds
+		ball.AddComponent<Rigidbody>().isKinematic = true;
+		SphereCollider round = ball.AddComponent<SphereCollider>();
+		round.radius = 0.3f;
+		ball.transform.position = Player.transform.position + new Vector3(0, 0.6f, 1.2f);
+		Game.Run("wait 1");
+		Assert.Contains(round, Hands.collidersInFrontList);
+		ball.transform.position = Player.transform.position + new Vector3(0.65f, 0.6f, 1.35f);
+		Game.Run("wait 1");
+		Assert.DoesNotContain(round, Hands.collidersInFrontList);
 		NoException();
 	}
 

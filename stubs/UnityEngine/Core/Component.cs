@@ -30,6 +30,12 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
+		public Coroutine StartCoroutine(string methodName) {
+			Coroutine c = Coroutines.Start(this, (IEnumerator)GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(this, null));
+			if (c != null) c.method = methodName;
+			return c;
+		}
+		public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.method == methodName);
 		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => ReferenceEquals(c.root, routine));
 		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => ReferenceEquals(c, routine));
 		public void StopAllCoroutines() => Coroutines.Stop(this, c => true);

@@ -10,6 +10,7 @@ namespace UnityEngine {
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
 		internal IEnumerator root;
+		internal string method;		// started by name
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done, endOfFrame, real;
 		internal double until;
