@@ -166,9 +166,11 @@ public class LevelEventsTests {
 		Passenger[] chain = ParadropChain(control);
 		GameObject cup = Item("Coffee", new Vector3(7, 0.2f, 0));		// trash left on the hatch
 		control.trashInPlane.Add(cup.transform);
-		CarriedOverHatch(control, chain[0]);
-		OverHatch(chain[1]);
-		OverHatch(chain[2]);
+		Passenger carried = chain.First(p => Mathf.Abs(p.transform.position.x - 7) > 1);		// not seated beside the open hatch
+		CarriedOverHatch(control, carried);
+		foreach (Passenger p in chain.Where(p => p != carried)) {
+			OverHatch(p);
+		}
 		OverHatch(control.players[1].transform);
 		Assert.True(control.references.paraDropIndicators[0].enabled);
 		Assert.True(control.players[1].GetComponent<Throwing>().dead);
