@@ -64,7 +64,7 @@ public class Container : MonoBehaviour {
                 if (battery.currentEnergyLevel < battery.loadingTime) {
                     battery.currentEnergyLevel += 1;
                 }
-                loaderProgressRenderer.materials[1].SetFloat("_Progress", (battery.currentEnergyLevel + 0.01f) / 60f);
+                loaderProgressRenderer.materials[1].SetFloat("_Progress", (battery.currentEnergyLevel + 0.01f) / battery.loadingTime);
             }
             else {
                 loaderProgressRenderer.materials[1].SetFloat("_Progress", 0);

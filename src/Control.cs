@@ -1174,7 +1174,7 @@ public class Control : MonoBehaviour {
 
 		}
 		
-		if (Settings.metagame.useDebugAudioTuneOn == true) {
+		if (Settings.metagame.useDebugAudioTuneOn == true && debugAudioSource != null) {
 			if (timeLeft == 3600) {
 				
 				debugAudioSource.clip = references.levelEndNewHighScore;

@@ -46,6 +46,7 @@ public class Conveyor : MonoBehaviour
             {
                 rigidBodiesTouching.RemoveAt(i);
                 collidersTouching.RemoveAt(i);
+                i--;
             }
             else if (!control.references.conveyedRigidbodies.Contains(rigidBodiesTouching[i]))//Avoid accounting for double speed
             {

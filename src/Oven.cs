@@ -72,8 +72,8 @@ public class Oven : MonoBehaviour {
 
     public IEnumerator ScaleItem(float amount, bool scalingUp = false)
     {
-        int i = 1;
-        while (i <= proceduralAnimationIterations)
+        int i = 0;
+        while (i < proceduralAnimationIterations)
         {
             i++;
             item.transform.localScale = item.transform.localScale + new Vector3(amount, amount, amount);

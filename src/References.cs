@@ -179,13 +179,13 @@ public class References : MonoBehaviour
 
                 control.references.addedToDebugScore = addScore;
                 control.references.debugScore += addScore;
-
-                // Clamp debugScore
-                if (debugScore > Settings.level.starLimits[2])
-                    debugScore = Settings.level.starLimits[2] + 0.1f;
-
-                debugScore = (float)System.Math.Round(debugScore, 2);
             }
+
+            // Clamp debugScore
+            if (debugScore > Settings.level.starLimits[2])
+                debugScore = Settings.level.starLimits[2] + 0.1f;
+
+            debugScore = (float)System.Math.Round(debugScore, 2);
         }
     }
 

@@ -72,7 +72,7 @@ public class Shakes_Plane : MonoBehaviour
 			}
 			turbulence -= 1;
 			groundTextureOffset -= 0.0001f;
-			if (groundTextureOffset == -1f) {
+			if (groundTextureOffset <= -1f) {
 				groundTextureOffset = 0f;
 			}
 			timer += Time.deltaTime;
@@ -149,7 +149,7 @@ public class Shakes_Plane : MonoBehaviour
 			}
 			transform.position = Vector3.Slerp(transform.position, originalPosition, Time.deltaTime * 3f);
 			groundTextureOffset -= 0.0001f;
-			if (groundTextureOffset == -1f) {
+			if (groundTextureOffset <= -1f) {
 				groundTextureOffset = 0f;
 			}
 			timer += Time.deltaTime;
