@@ -2,7 +2,7 @@ public static class SaveSystem
 {
     public static void SaveLevelStars(int slot, int lvl)
     {
-        FileBasedPrefs.SetInt("Level" + lvl.ToString() + "_" + slot, Settings.metagame.starsCollected[lvl]);
+        FileBasedPrefs.SetInt("Level" + (lvl + 1).ToString() + "_" + slot, Settings.metagame.starsCollected[lvl]);
     }
 
     public static void SaveGame(int slot)

@@ -400,8 +400,8 @@ public static class Settings {
         }
 
         public void LoadLanguages() {
-            string path = Application.dataPath + "/Resources/Languages/english.txt";
-            StreamReader reader = new StreamReader(path);
+            string path = "Languages/english";
+            TextReader reader = new StringReader(Resources.Load<TextAsset>(path).text);
             bool keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -419,8 +419,8 @@ public static class Settings {
                     englishDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/finnish.txt";
-             reader = new StreamReader(path);
+            path = "Languages/finnish";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -438,8 +438,8 @@ public static class Settings {
                     finnishDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/danish.txt";
-             reader = new StreamReader(path);
+            path = "Languages/danish";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -457,8 +457,8 @@ public static class Settings {
                     danishDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/brazilian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/brazilian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -477,8 +477,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/bulgarian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/bulgarian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -497,8 +497,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/czech.txt";
-             reader = new StreamReader(path);
+            path = "Languages/czech";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -517,8 +517,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/dutch.txt";
-             reader = new StreamReader(path);
+            path = "Languages/dutch";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -537,8 +537,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/french.txt";
-             reader = new StreamReader(path);
+            path = "Languages/french";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -557,8 +557,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/german.txt";
-             reader = new StreamReader(path);
+            path = "Languages/german";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -577,8 +577,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/greek.txt";
-             reader = new StreamReader(path);
+            path = "Languages/greek";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -597,8 +597,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/hungarian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/hungarian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -617,8 +617,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/italian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/italian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -637,8 +637,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/japanese.txt";
-             reader = new StreamReader(path);
+            path = "Languages/japanese";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -657,8 +657,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/koreana.txt";
-             reader = new StreamReader(path);
+            path = "Languages/koreana";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -677,8 +677,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/latam.txt";
-             reader = new StreamReader(path);
+            path = "Languages/latam";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -697,8 +697,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/norwegian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/norwegian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -717,8 +717,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/polish.txt";
-             reader = new StreamReader(path);
+            path = "Languages/polish";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -737,8 +737,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/portuguese.txt";
-            reader = new StreamReader(path);
+            path = "Languages/portuguese";
+            reader = new StringReader(Resources.Load<TextAsset>(path).text);
             keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -757,8 +757,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/russian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/russian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -777,8 +777,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/schinese.txt";
-             reader = new StreamReader(path);
+            path = "Languages/schinese";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -797,8 +797,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/spanish.txt";
-             reader = new StreamReader(path);
+            path = "Languages/spanish";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -817,8 +817,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/swedish.txt";
-             reader = new StreamReader(path);
+            path = "Languages/swedish";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -837,8 +837,8 @@ public static class Settings {
                 }
             }
 
-            path = Application.dataPath + "/Resources/Languages/tchinese.txt";
-             reader = new StreamReader(path);
+            path = "Languages/tchinese";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -856,8 +856,8 @@ public static class Settings {
                     tchineseDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/thai.txt";
-             reader = new StreamReader(path);
+            path = "Languages/thai";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -875,8 +875,8 @@ public static class Settings {
                     thaiDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/turkish.txt";
-             reader = new StreamReader(path);
+            path = "Languages/turkish";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -894,8 +894,8 @@ public static class Settings {
                     turkishDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/ukrainian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/ukrainian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -913,8 +913,8 @@ public static class Settings {
                     ukrainianDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/vietnamese.txt";
-             reader = new StreamReader(path);
+            path = "Languages/vietnamese";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
@@ -932,8 +932,8 @@ public static class Settings {
                     vietnameseDictionary.Add(id, lString);
                 }
             }
-            path = Application.dataPath + "/Resources/Languages/romanian.txt";
-             reader = new StreamReader(path);
+            path = "Languages/romanian";
+             reader = new StringReader(Resources.Load<TextAsset>(path).text);
              keepReading = true;
             while (keepReading) {
                 // Read and parse the line.
