@@ -274,7 +274,7 @@ public class GlobeControl : MonoBehaviour {
 
 			//Workaround
 			//If no new level could be unlocked and the last played level has not been completed, unlock it again
-			if (Settings.metagame.levelsToBeUnlocked.Count == 0 && Settings.metagame.lastPlayedLevel != 1 && Settings.metagame.starsCollected [Settings.metagame.lastPlayedLevel] < 1 && Settings.metagame.lvlGroups [Settings.metagame.lastPlayedLevel - 1] != -1) {
+			if (Settings.metagame.levelsToBeUnlocked.Count == 0 && Settings.metagame.lastPlayedLevel != 1 && Settings.metagame.starsCollected [Settings.metagame.lastPlayedLevel] < 1 && Settings.metagame.lvlGroups [Settings.metagame.lastPlayedLevel] != -1) {
 				Settings.metagame.levelsToBeUnlocked.Add (Settings.metagame.lastPlayedLevel); //unlock the level that has not been completed
 				starsNeededPanel.gameObject.GetComponentInChildren<TextMeshProUGUI> ().text = missionText + " " + airports [Settings.metagame.lastPlayedLevel].airportCode + "!";
 			}
@@ -591,7 +591,7 @@ public class GlobeControl : MonoBehaviour {
 				//Replay mode
 				for (int i = 0; i < airportsToOpen.Count; i++) {
 					Vector3 dir = (airportsToOpen [i].transform.position - globe.transform.position).normalized;
-					GameObject g = (GameObject)Instantiate (airportUnlockedParticleEffect, airportsToOpen [i].transform.position + (dir * 1300f), Quaternion.Euler(dir.x, dir.y, dir.z));
+					GameObject g = (GameObject)Instantiate (airportUnlockedParticleEffect, airportsToOpen [i].transform.position + (dir * 1300f), Quaternion.LookRotation(dir));
 					g.transform.parent = airportsToOpen [i].transform;
 					airportsToOpen [i].SendMessage ("Unlock", false);
 				}
@@ -633,7 +633,7 @@ public class GlobeControl : MonoBehaviour {
 
 		yield return new WaitForSeconds (1.5f);
 		UnityEngine.UI.Image img = crossHair.GetComponent<UnityEngine.UI.Image> ();
-		while (routeUnlockedText.color.a > 0 && img.color.a < 1) {
+		while (routeUnlockedText.color.a > 0 || img.color.a < 1) {
 			yield return new WaitForEndOfFrame ();
 			routeUnlockedText.color = new Color (routeUnlockedText.color.r, routeUnlockedText.color.g, routeUnlockedText.color.b, routeUnlockedText.color.a - .05f);
 			if (routeUnlockedText.color.a < 0.5f) {
@@ -884,6 +884,7 @@ public class GlobeControl : MonoBehaviour {
 
 	public void GoBackToGlobeFromLevelSetup(){
 		StopAllCoroutines ();
+		StartCoroutine (SpawnJet ());
 		StartCoroutine (DriveAirportCameraBack ());
 	}
 

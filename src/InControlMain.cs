@@ -24,6 +24,10 @@ public class InControlMain : MonoBehaviour {
 
 	}
 
+	void OnDestroy() {
+		InputManager.OnDeviceDetached -= OnDeviceDetached;
+	}
+
 	/// <Summary>
 	/// This seems to get only one possible device per input selection and thats what we want
 	/// </Summary>

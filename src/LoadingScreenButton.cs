@@ -21,7 +21,7 @@ public class LoadingScreenButton : MonoBehaviour {
 		case 0:
 			transform.localScale = transform.localScale + new Vector3 (0.05f, 0.05f, 0.05f);
 			if (transform.localScale.x > 1f) {
-				animationphase = 2;
+				animationphase = 1;
 			}
 			break;
 		case 1:

@@ -289,12 +289,12 @@ public class MainMenuControl : MonoBehaviour {
 	private void Update() {
 		bool isLoaded = SteamUserStats.RequestCurrentStats();
 		if(Settings.metagame.debugButtonsOn) {
-			if(Input.GetKeyUp(KeyCode.Alpha5) && Input.GetKeyUp(KeyCode.Alpha6)) {
+			if(Input.GetKey(KeyCode.Alpha5) && Input.GetKeyUp(KeyCode.Alpha6)) {
 				SteamUserStats.ResetAllStats(true);
 				Debug.Log("ach reset");
 				SteamUserStats.StoreStats();
 			}
-			if(Input.GetKeyUp(KeyCode.Alpha6) && Input.GetKeyUp(KeyCode.Alpha7)) {
+			if(Input.GetKey(KeyCode.Alpha6) && Input.GetKeyUp(KeyCode.Alpha7)) {
 				Debug.Log("prefs reset");
 				FileBasedPrefs.DeleteAll();
 			}
