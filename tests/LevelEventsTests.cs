@@ -258,7 +258,8 @@ public class LevelEventsTests {
 
 	[Fact]
 	public void AMischievousKidCarriesTrashAwayThenPullsTheHatchLever() {
-		Control control = Play(1, l => { l.specialPassengers.Add(PT.kid); l.kidBadBehaviourChance = l.kidTargetMachinesChance = 1.1f; });
+		System.Action<Settings.Level> mischievousKid = l => { l.specialPassengers.Add(PT.kid); l.kidBadBehaviourChance = l.kidTargetMachinesChance = 1.1f; };
+		Control control = Play(1, mischievousKid);
 		Passenger kid = control.specialPassengers.Single();
 		HatchLever lever = Game.Find<HatchLever>();
 		control.instances.listForStuffForKidToUse.Clear();
@@ -278,7 +279,7 @@ public class LevelEventsTests {
 		Assert.Equal("red", lever.state);
 		Assert.Null(kid.heldObj);		// dropped the cup first
 
-		control = Play(1, l => { l.specialPassengers.Add(PT.kid); l.kidBadBehaviourChance = l.kidTargetMachinesChance = 1.1f; });
+		control = Play(1, mischievousKid);
 		kid = control.specialPassengers.Single();		// a new kid whose first mischief is a loose bag in its list
 		GameObject bag = Item("Coffee", new Vector3(3, 0.2f, 0));
 		control.instances.listForStuffForKidToUse.Clear();
