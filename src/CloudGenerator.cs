@@ -17,7 +17,7 @@ public class CloudGenerator : MonoBehaviour {
 
         int random = (int)Mathf.Floor(Random.Range(0, clouds.Count));
 
-        GameObject g = (GameObject)Instantiate(clouds[random], transform.position, Quaternion.identity);
+        GameObject g = Instantiate(clouds[random], transform.position, Quaternion.identity);
         g.transform.parent = Camera.main.transform;
         g.transform.eulerAngles = new Vector3(g.transform.eulerAngles.x, Random.Range(0, 360), g.transform.eulerAngles.z);
 

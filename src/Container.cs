@@ -41,7 +41,7 @@ public class Container : MonoBehaviour {
         if (heldObj != null) {
             MakeJoint();
         }
-        progressBar = (GameObject)Instantiate(Camera.main.GetComponent<Control>().progressBarPrefab, transform.position + new Vector3(0, 2.1f, 0), Quaternion.Euler(Camera.main.transform.eulerAngles.x, 0, 180));
+        progressBar = Instantiate(Camera.main.GetComponent<Control>().progressBarPrefab, transform.position + new Vector3(0, 2.1f, 0), Quaternion.Euler(Camera.main.transform.eulerAngles.x, 0, 180));
         progressBar.transform.SetParent(transform);
         progressRenderer = progressBar.GetComponent<Renderer>();
         progressRenderer.materials[1].SetFloat("_Progress", 0);
@@ -159,7 +159,7 @@ public class Container : MonoBehaviour {
         float startPos = chopWidth * choppable.chopAmount;
         startPos = startPos / 2;
         for (int i = 0; i < choppable.chopAmount; i++) {
-            GameObject obj = (GameObject)Instantiate(choppable.chopPrefab, transform.position - new Vector3(startPos - i*chopWidth,0,i*chopWidth), Quaternion.identity);
+            GameObject obj = Instantiate(choppable.chopPrefab, transform.position - new Vector3(startPos - i*chopWidth,0,i*chopWidth), Quaternion.identity);
             Health h = obj.GetComponent<Health>();
             h.currentContainer = this;
             obj.name = choppable.chopPrefab.name;

@@ -297,7 +297,7 @@ public class Control : MonoBehaviour {
 			passenger_instance.GetComponent<UnityEngine.AI.NavMeshAgent>().avoidancePriority = i + 10;
 			passengers.Add(psg);
 			passengers[passengers.Count-1].SetForwardRotation();
-			passengers[passengers.Count-1].arrow = (Instantiate(references.arrow, new Vector3(0, -0.45f, 0), Quaternion.Euler(-90, 0, 0)) as GameObject).transform;
+			passengers[passengers.Count-1].arrow = Instantiate(references.arrow, new Vector3(0, -0.45f, 0), Quaternion.Euler(-90, 0, 0)).transform;
 			passengers[passengers.Count-1].arrow.parent = freeSeats[rnd].transform;
 			passengers[passengers.Count-1].arrow.gameObject.SetActive(false);
 			passengers[passengers.Count-1].arrow.position = passengers[passengers.Count-1].arrow.parent.position + new Vector3(0, 1, 0);
@@ -331,7 +331,7 @@ public class Control : MonoBehaviour {
 			passenger_instance.transform.parent = GameObject.FindGameObjectWithTag("PlaneModel").transform;
 
 			specialPassengers[specialPassengers.Count-1].SetForwardRotation();
-			specialPassengers[specialPassengers.Count-1].arrow = (Instantiate(references.arrow, new Vector3(0, 0, 0), Quaternion.Euler(-90, 0, 0)) as GameObject).transform;
+			specialPassengers[specialPassengers.Count-1].arrow = Instantiate(references.arrow, new Vector3(0, 0, 0), Quaternion.Euler(-90, 0, 0)).transform;
 			specialPassengers[specialPassengers.Count-1].arrow.parent = freeSeats[rnd].transform;
 			specialPassengers[specialPassengers.Count-1].arrow.gameObject.SetActive(false);
 			specialPassengers[specialPassengers.Count-1].arrow.position = specialPassengers[specialPassengers.Count-1].arrow.parent.position + new Vector3(0, 1, 0);
@@ -552,7 +552,7 @@ public class Control : MonoBehaviour {
 
 	private void SpawnLuggage(Passenger p, LuggageSpawn l) {
 		GameObject luggage = references.luggagePrefabs [(int) Mathf.Round(UnityEngine.Random.Range (0, references.luggagePrefabs.Count))];
-		GameObject luggageInstance = Instantiate(luggage, l.luggagePoint.position, Quaternion.identity) as GameObject;
+		GameObject luggageInstance = Instantiate(luggage, l.luggagePoint.position, Quaternion.identity);
 		luggageInstance.transform.eulerAngles = l.transform.eulerAngles + new Vector3(0f , l.luggagePoint.transform.eulerAngles.y + UnityEngine.Random.Range (Settings.level.luggageRotationVariation.x, Settings.level.luggageRotationVariation.y), 0f);
 
 		Luggage luggageScript = luggageInstance.GetComponent<Luggage>();

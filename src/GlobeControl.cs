@@ -591,7 +591,7 @@ public class GlobeControl : MonoBehaviour {
 				//Replay mode
 				for (int i = 0; i < airportsToOpen.Count; i++) {
 					Vector3 dir = (airportsToOpen [i].transform.position - globe.transform.position).normalized;
-					GameObject g = (GameObject)Instantiate (airportUnlockedParticleEffect, airportsToOpen [i].transform.position + (dir * 1300f), Quaternion.LookRotation(dir));
+					GameObject g = Instantiate (airportUnlockedParticleEffect, airportsToOpen [i].transform.position + (dir * 1300f), Quaternion.LookRotation(dir));
 					g.transform.parent = airportsToOpen [i].transform;
 					airportsToOpen [i].SendMessage ("Unlock", false);
 				}
@@ -836,9 +836,9 @@ public class GlobeControl : MonoBehaviour {
 		}
 
 		if (Settings.level.loadingScreen == "") {
-			loadingScreenGo = (GameObject)Instantiate (Resources.Load<GameObject> ("LoadingScreens/loadingscreen1_NY"));
+			loadingScreenGo = Instantiate (Resources.Load<GameObject> ("LoadingScreens/loadingscreen1_NY"));
 		} else {
-			loadingScreenGo = (GameObject)Instantiate (Resources.Load<GameObject> ("LoadingScreens/" + Settings.level.loadingScreen));
+			loadingScreenGo = Instantiate (Resources.Load<GameObject> ("LoadingScreens/" + Settings.level.loadingScreen));
 		}
 
 		if (QualitySettings.GetQualityLevel () == 1) {

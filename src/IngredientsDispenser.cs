@@ -13,7 +13,7 @@ public class IngredientsDispenser : MonoBehaviour {
 		if(canBeInteractedWith) {
 			GameObject prefab = spawnPrefabs[itemNro];
 			spawnModes[itemNro] = "waiting";
-			GameObject spawnedItem =  (GameObject) Instantiate(prefab, transform.position+new Vector3(0, 1, 0), Quaternion.identity);
+			GameObject spawnedItem =  Instantiate(prefab, transform.position+new Vector3(0, 1, 0), Quaternion.identity);
 			spawnedItem.name = spawnedItem.name.Substring(0, spawnedItem.name.Length - 7);
 			spawnModes[itemNro] = "";
 			canBeInteractedWith = false;

@@ -68,7 +68,7 @@ public class Instances: MonoBehaviour {
 		Debug.Log("snake time "+snakeTime);
         yield return new WaitForSeconds(snakeTime);
 		if(control.ended == false) {
-			int snakeSpawnBoxIndex = (int)Mathf.Round((float)Random.Range(0, snakeBoxes.Count));
+			int snakeSpawnBoxIndex = (int)Mathf.Round(Random.Range(0, snakeBoxes.Count));
         	snakeBoxes[snakeSpawnBoxIndex].SpawnSnake();
 			StartCoroutine(WaitForSnake());
 		}
@@ -128,7 +128,7 @@ public class Instances: MonoBehaviour {
 
 	Passenger SpawnPassengerToToilet() {
 		Debug.Log("PassengerspawnedFromToilet");
-		GameObject g = (GameObject) Instantiate(control.passengerPrefab, toilet.transform.position+toilet.transform.right, Quaternion.Euler(0, 90, 0));
+		GameObject g = Instantiate(control.passengerPrefab, toilet.transform.position+toilet.transform.right, Quaternion.Euler(0, 90, 0));
 		g.transform.forward = toilet.transform.right;
 		g.layer = 13;
 		g.SendMessage("SetSeat", listOfAvailableSeats[0]);
@@ -151,7 +151,7 @@ public class Instances: MonoBehaviour {
 
 
 		passenger.SetForwardRotation();
-		passenger.arrow = ((GameObject) Instantiate(control.references.arrow, new Vector3(0, -2, 0), Quaternion.Euler(-90, 0, 0))).transform;
+		passenger.arrow = Instantiate(control.references.arrow, new Vector3(0, -2, 0), Quaternion.Euler(-90, 0, 0)).transform;
 		passenger.arrow.parent = listOfAvailableSeats[0].transform;
 		passenger.arrow.gameObject.SetActive(false);
 		passenger.arrow.position = passenger.arrow.parent.position+new Vector3(0, 1, 0);

@@ -21,7 +21,7 @@ public class Oven : MonoBehaviour {
    
     void Start() {
 
-        workBar = ((GameObject)Instantiate(Camera.main.GetComponent<Control>().workBarPrefab, new Vector3(0, 0, 0), Quaternion.identity)).GetComponent<RectTransform>();
+        workBar = Instantiate(Camera.main.GetComponent<Control>().workBarPrefab, new Vector3(0, 0, 0), Quaternion.identity).GetComponent<RectTransform>();
         workBar.SetParent(GameObject.FindGameObjectWithTag("InGameCanvas").transform);
 
         workBarStartWidth = workBar.rect.width;
@@ -141,7 +141,7 @@ public class Oven : MonoBehaviour {
 
             mode = "cookingReady";
 
-            var smokeFxObj = (GameObject)Instantiate(control.references.smokeBuffPrefab, this.transform.position + new Vector3(0, 1, 0), Quaternion.identity);
+            var smokeFxObj = Instantiate(control.references.smokeBuffPrefab, this.transform.position + new Vector3(0, 1, 0), Quaternion.identity);
 
 
             return false;

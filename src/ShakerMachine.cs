@@ -53,7 +53,7 @@ public class ShakerMachine : MonoBehaviour
 	void Start ()
 	{
 		timer = Settings.level.defaultShakeDispensingTime;
-		workBar = ((GameObject)Instantiate(Camera.main.GetComponent<Control>().workBarPrefab, new Vector3(0f, 2f, 0f), Quaternion.identity)).GetComponent<RectTransform>();
+		workBar = Instantiate(Camera.main.GetComponent<Control>().workBarPrefab, new Vector3(0f, 2f, 0f), Quaternion.identity).GetComponent<RectTransform>();
 		workBar.SetParent(transform);
 		workBarStartWidth = workBar.rect.width;
 		workBar.gameObject.SetActive(false);
@@ -405,7 +405,7 @@ public class ShakerMachine : MonoBehaviour
 
 	public void SpawnItem()
 	{
-		spawnedItem = Instantiate(items[shakeIndex], spawnPoint.position, Quaternion.identity) as GameObject;
+		spawnedItem = Instantiate(items[shakeIndex], spawnPoint.position, Quaternion.identity);
 		spawnedItem.transform.parent = spawnPoint;
 		spawnPoint.GetComponent<Collider>().enabled = true;
 		spawnedItem.SendMessage("Setname");

@@ -13,7 +13,7 @@ public class SnakeBox : MonoBehaviour {
 	}
 
 	public void SpawnSnake() {
-		GameObject g = (GameObject) Instantiate(snakePrefab, transform.position, transform.rotation);
+		GameObject g = Instantiate(snakePrefab, transform.position, transform.rotation);
 		g.transform.parent = transform.parent;
 	}
 }
