@@ -446,7 +446,7 @@ public class Control : MonoBehaviour {
 		}
 
 		if (Settings.metagame.debugButtonsOn == true) {
-			references.exponentialDebugTest.text = string.Empty + "Exp: " + Settings.level.exponential + " Bump: " + Settings.level.twoPlayerBump + " Scr: " + Settings.level.starScoreMultiplierPerPlayerAfterOne + 
+			references.exponentialDebugTest.text = "Exp: " + Settings.level.exponential + " Bump: " + Settings.level.twoPlayerBump + " Scr: " + Settings.level.starScoreMultiplierPerPlayerAfterOne + 
 													" order: " + Settings.level.newOrdersTimeMultiplierPerPlayerAfterOne;
 
 

@@ -8,8 +8,6 @@ public class GotoGame : MonoBehaviour
 	public int lvlNro;
 	public bool tutorial = false;
 
-	public GotoGame () {
-	}
 	public void Awake ()
 	{
 	    if (Settings.metagame == null)

@@ -92,7 +92,7 @@ public class ShakerMachine : MonoBehaviour
 		ingredients = new List<string>();
 
 		//Container 1
-		if (!(ingredientContainer1.heldObj == null))
+		if (ingredientContainer1.heldObj != null)
 		{
 			if (acceptedItems.Contains(ingredientContainer1.heldObj.name))
 			{
@@ -121,7 +121,7 @@ public class ShakerMachine : MonoBehaviour
 		}
 
 		//Container 2
-		if (!(ingredientContainer2.heldObj == null))
+		if (ingredientContainer2.heldObj != null)
 		{
 			if (acceptedItems.Contains(ingredientContainer2.heldObj.name))
 			{
