@@ -226,17 +226,17 @@ public class Control : MonoBehaviour {
 		} else {
 			Camera.main.GetComponent<PostProcessingBehaviour>().enabled = true;
 			if (QualitySettings.GetQualityLevel() == 2) {
-				AmbientOcclusionModel.Settings step1 = Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings;
+				AmbientOcclusionModel.Settings aoSettings = Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings;
 
-				step1.sampleCount = AmbientOcclusionModel.SampleCount.Medium;
+				aoSettings.sampleCount = AmbientOcclusionModel.SampleCount.Medium;
 
-				Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings = step1;
+				Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings = aoSettings;
 			} else {
-				AmbientOcclusionModel.Settings step1 = Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings;
+				AmbientOcclusionModel.Settings aoSettings = Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings;
 
-				step1.sampleCount = AmbientOcclusionModel.SampleCount.High;
+				aoSettings.sampleCount = AmbientOcclusionModel.SampleCount.High;
 
-				Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings = step1;
+				Camera.main.GetComponent<PostProcessingBehaviour>().profile.ambientOcclusion.settings = aoSettings;
 			}
 		}
 
@@ -1038,7 +1038,7 @@ public class Control : MonoBehaviour {
 
 	public void SetEndStars() {
 
-		float y2 = 100;
+		float fillHeight = 100;
 
 		for (int i = 0; i < starTransforms.Length; i++) {
 			float starStart;
@@ -1060,7 +1060,7 @@ public class Control : MonoBehaviour {
 
 				float y = score - starStart;
 				y = y / starMax;
-				y = y2 * y;
+				y = fillHeight * y;
 				y = -106 + y;
 
 				if (y > 0) {
@@ -1230,15 +1230,15 @@ public class Control : MonoBehaviour {
 				LevelEnd();
 			}
 		} else {
-			float seconds2 = (seconds - minutes*60);
+			float secondsOfMinute = (seconds - minutes*60);
 
 			bool zero = false;
 
-			if (seconds2 < 10) {
+			if (secondsOfMinute < 10) {
 				zero = true;
 			}
 
-			String sec = seconds2.ToString();
+			String sec = secondsOfMinute.ToString();
 
 			if (zero) {
 				sec = "0" + sec;
@@ -1717,7 +1717,7 @@ public class Control : MonoBehaviour {
 	public static List<Passenger> Fisher_Yates_CardDeck_Shuffle(List<Passenger> aList) {
 		System.Random _random = new System.Random();
 
-		Passenger myGO;
+		Passenger temp;
 
 		int n = aList.Count;
 		for (int i = 0; i < n; i++)
@@ -1726,11 +1726,11 @@ public class Control : MonoBehaviour {
 			int r = i + (int)(_random.NextDouble() * (n - i));
 
 			// Grab element at that number:
-			myGO = aList[r];
+			temp = aList[r];
 
 			// Assign that card and move on:
 			aList[r] = aList[i];
-			aList[i] = myGO;
+			aList[i] = temp;
 		}
 
 		return aList;
