@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J17 serving by a player, J18 stations, J19 players: keyboard set 0 drives the single-player pair (AutoHostess, then
+// Serving by a player, the stations and the players: keyboard set 0 drives the single-player pair (AutoHostess, then
 // the second character) that a straight start at level 1 brings. Layout: example/LevelParts.cs (1 unit = 12 frames).
 public class PlayersAndStationsTests {
 	static Control control;
